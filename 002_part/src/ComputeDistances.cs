@@ -1,0 +1,22 @@
+using UnityEngine;
+[System.Serializable]
+public class ComputeDistances : MonoBehaviour {
+	public GameObject[] islands ;
+	
+	public virtual  void  Start ()  {
+		foreach (var island in islands) {
+			// Logs every ordered pair, so each distance is printed twice. Values are in hundreds
+			// of units, rounded.
+			foreach (var island2 in islands) if (island != island2) {
+				var pv = Vector3.Distance(island.transform.position, island2.transform.position);
+				pv /= 100;
+				pv = Mathf.Round(pv);
+				print(island.transform.parent.name + " to " + island2.transform.parent.name + " = " + pv);
+			}
+		}
+	}
+	
+	public virtual void Main ()  {
+	}
+	
+}

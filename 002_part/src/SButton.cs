@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SButton : MonoBehaviour
+{
+	public Texture2D upState;
+
+	public Texture2D downState;
+
+	private GUITexture g;
+
+	public bool ButtonPressed;
+
+	public virtual void Start()
+	{
+		g = (GUITexture)GetComponent(typeof(GUITexture));
+	}
+
+	public virtual void Update()
+	{
+		if (Input.touches.Length > 0)
+		{
+			int i = 0;
+			Touch[] touches = Input.touches;
+			int length = touches.Length;
+			for (; i < length; i++)
+			{
+				// A touch beginning on the button presses it.
+				if ((touches[i].phase == TouchPhase.Began) && guiTexture.HitTest(touches[i].position))
+				{
+					g.guiTexture.texture = downState;
+					ButtonPressed = true;
+				}
+				else if (touches[i].phase == TouchPhase.Ended)
+				{
+					g.guiTexture.texture = upState;
+					ButtonPressed = false;
+				}
+			}
+		}
+	}
+
+	public virtual bool isButtonDown()
+	{
+		return ButtonPressed;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

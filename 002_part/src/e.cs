@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class e : MonoBehaviour
+{
+	public SJoystick moveJoystick;
+
+	public SJoystick rotateJoystick;
+
+	public int rotSpeed;
+
+	public int moveSpeed;
+
+	public e()
+	{
+		rotSpeed = 80;
+		moveSpeed = 6;
+	}
+
+	public virtual void Update()
+	{
+		Vector2 moveAxis = moveJoystick.GetAxis();
+		Vector2 rotateAxis = rotateJoystick.GetAxis();
+		// Moves in local space, so the joystick drives relative to the current facing.
+		transform.Translate(moveAxis.x * moveSpeed * Time.deltaTime, (float)0, moveAxis.y * moveSpeed * Time.deltaTime);
+		// Only yaw is taken from the rotation joystick.
+		transform.Rotate((float)0, rotateAxis.x * Time.deltaTime * rotSpeed, (float)0);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
