@@ -603,6 +603,19 @@ public partial class Settings : MonoBehaviour
 		ChangeCameraCycle(false);
 	}
 	
+	// Moves to the next camera, round to the first, and leaves only its object active (and its
+	// skybox camera's when useSkyboxCamera).
+	public virtual void ChangeCameraCycle(bool planeChanged)
+	{
+		cameraIndex = (cameraIndex + 1) % cameras.Length;
+		for(int i=0; i<cameras.Length; i++)
+		{
+			cameras[i].gameObject.SetActive(i == cameraIndex);
+			if(useSkyboxCamera)
+				skyboxCameras[i].gameObject.SetActive(i == cameraIndex);
+		}
+	}
+	
 	public virtual void ChangePlane(int plane)
 	{
 		string environment = PlayerPrefs.GetString("optionenvironment");	
@@ -725,7 +738,7 @@ public partial class Settings : MonoBehaviour
 		if(wingCamera.gameObject.activeInHierarchy)
 			wingCamera.SendMessage("SwitchPlane");
 		if(controls.gameObject.activeInHierarchy)
-			controls.SendMessage("SwitchPlane");
+			controls.BroadcastMessage("SwitchPlane");
 	}
 	
 	public virtual void OutOfFuelNow()

@@ -15,6 +15,8 @@ public class SmoothFollow : MonoBehaviour
 
 	public float rotationDamping;
 
+	public Settings settings;
+
 	public SmoothFollow()
 	{
 		distance = 10f;
@@ -50,6 +52,21 @@ public class SmoothFollow : MonoBehaviour
 		position.y = currentHeight;
 		transform.position = position;
 		transform.LookAt(target);
+	}
+
+	/// <summary>
+	/// After a plane change: follows the new target at the distance and height Settings gives for it.
+	/// </summary>
+	public virtual void SwitchPlane()
+	{
+		target = settings.target;
+		CalculateDistances();
+	}
+
+	public virtual void CalculateDistances()
+	{
+		distance = settings.getFollowDistance();
+		height = settings.getFollowHeight();
 	}
 
 	public virtual void Main()
