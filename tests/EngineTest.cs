@@ -27,11 +27,15 @@ public abstract class EngineTest : IDisposable
 		Billing.AppStore.PayForTest(false);
 		Application.requestedLevel = Application.openedURL = null;
 		AudioListener.volume = 1;
+		Screen.width = 1024;
+		Screen.height = 768;
 	}
 
+	// No script threw while the test ran.
 	public void Dispose()
 	{
 		File.Delete(PlayerPrefs.path);
+		Assert.DoesNotContain("Exception:", log.ToString());
 	}
 
 	protected Settings settings { get { return scene.settings; } }
