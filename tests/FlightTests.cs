@@ -146,6 +146,22 @@ public class FlightTests : EngineTest
 	}
 
 	[Fact]
+	public void EasyModeNeverCrashesAndEndsWhenTheFuelIsGone()
+	{
+		PlayerPrefs.SetInt("optioneasymode", 1);
+		Play();
+		plane.transform.position = new Vector3(0, 0.13f, 0);
+		Collider rock = Ahead("Untagged", 20);
+		RollUntil(() => plane.transform.position.z > rock.transform.position.z + 10);
+		Assert.False(settings.crashed || plane.crashed);
+		settings.gas = 0;
+		PlayerLoop.Run(1);
+		Assert.True(settings.outOfFuel && settings.totalsShown && !plane.gameObject.activeSelf);
+		scene.pause.OnPause();
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
 	public void ACrashIntoTheSeaSplashesAndFreeFlightReloads()
 	{
 		PlayerPrefs.SetInt("optionfreeflight", 1);
@@ -263,5 +279,11 @@ public class FlightTests : EngineTest
 		Vector3 finish = GameObject.Find("Airport3FinishPoint").transform.position, p = plane.transform.position;
 		int hundreds = (int)(Flat(finish - p) * 0.01f);
 		Assert.Equal("DISTANCE: 0" + hundreds, scene.distance.guiText.text);
+		plane.transform.position = finish + new Vector3(0, 100, 12345);
+		PlayerLoop.Run(1);
+		Assert.Equal("DISTANCE: 123", scene.distance.guiText.text);
+		scene.distance.tooClose = true;
+		PlayerLoop.Run(1);
+		Assert.Equal("DISTANCE: ---", scene.distance.guiText.text);
 	}
 }

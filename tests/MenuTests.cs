@@ -30,6 +30,24 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
+	public void PurchaseErrorsAreWordedByKind()
+	{
+		Prefs prefs = Store();
+		UILabel label = prefs.purchaseFailedLabel;
+		prefs.PurchaseFailed("Unknown Reason (code 3)");
+		Assert.Equal("Purchase Failed", label.text);
+		prefs.PurchaseFailed(null);
+		Assert.True(label.gameObject.activeSelf);
+		prefs.PurchaseFailed("User cancelled");
+		Assert.False(label.gameObject.activeSelf);
+		prefs.PurchaseCancelled("");
+		Assert.False(label.gameObject.activeSelf);
+		prefs.PurchaseCancelled("Cancelled by the store");
+		Assert.Equal("Cancelled by the store", label.text);
+		Assert.True(label.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void StarPacksAreRefusedAbove5000Stars()
 	{
 		PlayerPrefs.SetInt("stars", 5001);

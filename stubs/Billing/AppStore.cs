@@ -9,7 +9,12 @@ namespace Billing
 		static bool pays;
 		static readonly HashSet<string> paid = new HashSet<string>();
 
-		public static void PayForTest(bool pay) { pays = pay; }
+		// From now on the store pays, or not, with nothing bought before.
+		public static void PayForTest(bool pay)
+		{
+			pays = pay;
+			paid.Clear();
+		}
 
 		// Null when the product is paid for, else the store's error.
 		public static string Purchase(string product)
