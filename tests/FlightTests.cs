@@ -52,6 +52,32 @@ public class FlightTests : EngineTest
 	}
 
 	[Fact]
+	public void TouchScreenTiltAndReversedStickSteer()
+	{
+		PlayerPrefs.SetString("optionjoystick", "Touch Screen");
+		Play();
+		Assert.False(scene.throttle.gameObject.activeSelf || scene.stick.gameObject.activeSelf);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Stationary, position = new Vector2(768, 192) } };
+		Assert.Equal(0.4f, plane.getHorizontalAxis(), 0.001f);
+		Assert.Equal(0.4f, plane.getVerticalAxis(), 0.001f);
+		Assert.Equal(1, plane.getThrottle());
+		Input.touches = new Touch[0];
+		Assert.Equal(0.4f, plane.getHorizontalAxis(), 0.001f);
+		Assert.Equal(0, plane.getVerticalAxis());
+		Assert.Equal(-1, plane.getThrottle());
+		settings.touchscreen = false;
+		settings.accelerometer = true;
+		Input.acceleration = new Vector3(0, -0.77f, 0);
+		Assert.Equal(-0.1f * 3.2f * 0.8f, plane.getVerticalAxis(), 0.001f);
+		settings.accelerometer = false;
+		settings.joystickReversed = true;
+		scene.stick.position = new Vector2(0, 0.5f);
+		Assert.Equal(0, plane.getVerticalAxis());
+		scene.stick.gameObject.SetActive(true);
+		Assert.Equal(-0.3f * 0.8f, plane.getVerticalAxis(), 0.001f);
+	}
+
+	[Fact]
 	public void FuelDrainsWarnsAndRunsOutIntoAGlide()
 	{
 		Play();
@@ -107,6 +133,8 @@ public class FlightTests : EngineTest
 		Assert.Equal("2", settings.starsLabel.text);
 		Assert.Equal(2, PoolManager.Pools["Twinkles"].transform.Cast<Transform>().Count());
 		Assert.Equal(new[] { scene.twinkleClip, scene.twinkleClip }, plane.twinkler.oneShots);
+		settings.AutoLand();
+		Assert.Equal(2 + 5, PlayerPrefs.GetInt("stars"));
 	}
 
 	[Fact]
@@ -126,6 +154,8 @@ public class FlightTests : EngineTest
 		Seconds(0.6f);
 		Assert.True(plane.twinkler.oneShots.Count >= 3);
 		Assert.True(Vector3.Distance(blue.transform.position, plane.GetStarHitLocation()) < 1);
+		settings.AutoLand();
+		Assert.Equal(10 + 5, settings.totalPoints);
 	}
 
 	[Fact]

@@ -75,9 +75,9 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
-			bool was = activeInHierarchy;
+			GameObject[] wasActive = Tree().Where(g => g.activeInHierarchy).ToArray();
 			active = value;
-			if (was && !activeInHierarchy) PlayerLoop.Tell(this, "OnDisable");
+			foreach (GameObject g in wasActive) if (!g.activeInHierarchy) PlayerLoop.Tell(g, "OnDisable");
 		}
 
 		Component Attach(Component c)

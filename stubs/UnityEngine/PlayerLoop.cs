@@ -98,9 +98,10 @@ namespace UnityEngine
 		{
 			if (o is GameObject go)
 			{
-				foreach (GameObject g in go.Tree().ToArray())
+				GameObject[] tree = go.Tree().ToArray();
+				foreach (GameObject g in tree.Where(g => g.activeInHierarchy).ToArray()) Tell(g, "OnDisable");
+				foreach (GameObject g in tree)
 				{
-					if (g.activeInHierarchy) Tell(g, "OnDisable");
 					Tell(g, "OnDestroy");
 					foreach (Component c in g.components) c.destroyed = true;
 					g.destroyed = true;
@@ -115,12 +116,11 @@ namespace UnityEngine
 			o.destroyed = true;
 		}
 
-		// Calls a method on the woken behaviours of an object and its children.
+		// Calls a method on the woken behaviours of an object.
 		internal static void Tell(GameObject go, string method)
 		{
-			foreach (GameObject g in go.Tree())
-				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour b && b.awoken) Call(b, method, false, null);
+			foreach (Component c in go.components.ToArray())
+				if (c is MonoBehaviour b && b.awoken) Call(b, method, false, null);
 		}
 
 		// Calls the named method if the behaviour has it; an exception is printed and play goes on.
