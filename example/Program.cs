@@ -29,9 +29,11 @@ for (int frame = 0; frame < 10000 && !settings.totalsShown; frame++)
 	PlayerLoop.Run(1);
 	if (frame % 50 == 0)
 	{
-		Console.WriteLine("t {0,5:F1}s  speed {1,6:F0}  height {2,6:F1}  heading {3,5:F1}  fuel {4:F2}  stars {5}  camera {6}  {7}",
-			Time.time, plane.speed, height, plane.transform.eulerAngles.y, settings.gas, settings.starsLabel.text,
-			settings.cameras[settings.cameraIndex].name, scene.distance.guiText.text);
+		Transform gauges = scene.controls.transform;
+		Console.WriteLine("t {0,5:F1}s  speed {1,6:F0}  height {2,6:F1}  heading {3,5:F1}  needles {4,3:F0} {5,3:F0} {6,3:F0}  fuel {7:F2}  stars {8,1}  camera {9}  {10}",
+			Time.time, plane.speed, height, plane.transform.eulerAngles.y, gauges.Find("Airspeed").localEulerAngles.z,
+			gauges.Find("Altitude").localEulerAngles.z, gauges.Find("Direction").localEulerAngles.z, settings.gas,
+			settings.starsLabel.text, settings.cameras[settings.cameraIndex].name, scene.distance.guiText.text);
 	}
 }
 Console.WriteLine("Flight over: {0}", settings.crashed ? "crashed" : settings.outOfFuel || settings.gas == 0 ? "out of fuel, landed" : "landed");
