@@ -47,7 +47,7 @@ namespace UnityEngine
 		static void Each(string method)
 		{
 			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.enabled && b && b.gameObject.activeInHierarchy) Call(b, method, false, null);
+				if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, method, false, null);
 		}
 
 		static void Frame()
