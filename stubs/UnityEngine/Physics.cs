@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		internal Vector3 min { get { return transform.position + center - size / 2; } }
 		internal Vector3 max { get { return transform.position + center + size / 2; } }
-		internal bool Inside(Vector3 p) { Vector3 a = min, b = max; return p.x > a.x && p.x < b.x && p.y > a.y && p.y < b.y && p.z > a.z && p.z < b.z; }
 		internal static bool Overlap(Vector3 a, Vector3 b, Vector3 c, Vector3 d) { return a.x < d.x && c.x < b.x && a.y < d.y && c.y < b.y && a.z < d.z && c.z < b.z; }
 	}
 
@@ -52,8 +51,9 @@ namespace UnityEngine
 			float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
 			foreach (Collider c in Colliders(layerMask).ToArray())
 			{
-				if (c.Inside(origin)) continue;
-				float[] lo = { c.min.x, c.min.y, c.min.z }, hi = { c.max.x, c.max.y, c.max.z };
+				Vector3 a = c.min, b = c.max;
+				float[] lo = { a.x, a.y, a.z }, hi = { b.x, b.y, b.z };
+				if (Enumerable.Range(0, 3).All(i => o[i] > lo[i] && o[i] < hi[i])) continue;
 				float enter = 0, exit = distance;
 				int axis = -1;
 				for (int i = 0; i < 3 && enter <= exit; i++)
