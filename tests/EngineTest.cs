@@ -22,7 +22,6 @@ public abstract class EngineTest : IDisposable
 		Locks.device = Device.iPhone;
 		Locks.store = Store.iOS;
 		Locks.level = Level.Toddler;
-		Locks.notificationListener = null;
 		Locks.launchingOptionsFromPlaneSelect = false;
 		Billing.AppStore.PayForTest(false);
 		Application.requestedLevel = Application.openedURL = null;
@@ -31,9 +30,10 @@ public abstract class EngineTest : IDisposable
 		Screen.height = 768;
 	}
 
-	// No script threw while the test ran.
+	// No script threw while the test ran or while its scene was torn down.
 	public void Dispose()
 	{
+		PlayerLoop.NewScene();
 		File.Delete(PlayerPrefs.path);
 		Assert.DoesNotContain("Exception:", log.ToString());
 	}

@@ -75,6 +75,8 @@ public class MenuTests : EngineTest
 		PlayerPrefs.path = PlayerPrefs.path;
 		Assert.Equal(1, PlayerPrefs.GetInt("bought"));
 		Assert.Equal("MainMenu", Application.requestedLevel);
+		PlayerLoop.NewScene();
+		Assert.Null(Locks.notificationListener);
 	}
 
 	[Fact]
@@ -95,18 +97,28 @@ public class MenuTests : EngineTest
 		Assert.False(Game.lastPlaneLocation);
 		Assert.True(menu.buttonPlay.GetComponent<HighlightButton>().acceptInput);
 		alert.gameObject.SetActive(false);
-		menu.RestoreFailed();
+		Locks.RestorePurchase();
 		Assert.True(menu.acceptInput);
-		alert.gameObject.SetActive(true);
-		menu.RestoreFailed();
+		void RestoreButton()
+		{
+			alert.Reset();
+			alert.restoreWait = true;
+			alert.Setup();
+			alert.gameObject.SetActive(true);
+			Locks.RestorePurchase();
+		}
+		RestoreButton();
 		Assert.False(menu.buttonExit.GetComponent<HighlightButton>().acceptInput);
 		Assert.True(alert.restoreFailed && alert.restoreFailedBackground.enabled && alert.restoreAlertButtonOk.enabled);
 		Assert.Equal(30, alert.alertRewardText.fontSize);
-		menu.StartCoroutine(menu.RestoreFinished());
+		AppStore.PayForTest(true);
+		Locks.PurchaseFullGame();
+		RestoreButton();
 		Seconds(5.9f);
-		Assert.False(alert.restoreSuccess);
+		Assert.True(alert.restoreWaitBackground.enabled && !alert.restoreSuccess);
 		Seconds(0.2f);
 		Assert.True(alert.restoreSuccess && alert.restoreSuccessBackground.enabled && !alert.restoreFailed);
+		Assert.DoesNotContain("no receiver", log.ToString());
 	}
 
 	[Fact]

@@ -9,7 +9,8 @@ public enum Level { Baby, Toddler }
 
 /// <summary>
 /// The device, store and level state the scenes share, and the purchases, which the app store
-/// answers; the answer goes to notificationListener under Prefs' callback names.
+/// answers; the answer goes to notificationListener under Prefs' callback names, and a restore's
+/// success also as the main menu's RestoreFinished. Each screen takes the answers it has.
 /// </summary>
 [System.Serializable]
 public class Locks : MonoBehaviour {
@@ -49,6 +50,7 @@ public class Locks : MonoBehaviour {
 		if (AppStore.Restore("FullGame")) {
 			Unlock();
 			Notify("RestoreSuccessful", null);
+			Notify("RestoreFinished", null);
 		}
 		else Notify("RestoreFailed", null);
 	}
@@ -64,8 +66,7 @@ public class Locks : MonoBehaviour {
 	}
 	
 	static void Notify ( string message , string error )  {
-		if (!notificationListener) return;
-		if (error == null) notificationListener.SendMessage(message); else notificationListener.SendMessage(message, error);
+		if (notificationListener) notificationListener.SendMessage(message, error, SendMessageOptions.DontRequireReceiver);
 	}
 	
 }

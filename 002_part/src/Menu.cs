@@ -36,6 +36,7 @@ public class Menu : MonoBehaviour
 		Resources.UnloadUnusedAssets();
 		SetAcceptInput(true);
 		locks = (Locks)GameObject.Find("Locks").GetComponent(typeof(Locks));
+		Locks.notificationListener = gameObject;
 		Game.lastPlaneLocation = false;
 		// Unit size is a tenth of the mean screen side, e.g. 1136x640 gives (1136+640)/2*0.1 =
 		// 88.8 px; every size below is a multiple of it.

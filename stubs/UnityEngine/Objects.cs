@@ -51,6 +51,8 @@ namespace UnityEngine
 		}
 	}
 
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
 	public sealed class GameObject : Object
 	{
 		public string tag = "Untagged";
@@ -95,16 +97,17 @@ namespace UnityEngine
 
 		public void SendMessage(string method) { Deliver(method, false, null, false); }
 		public void SendMessage(string method, object value) { Deliver(method, true, value, false); }
+		public void SendMessage(string method, object value, SendMessageOptions options) { Deliver(method, true, value, false, options); }
 		public void BroadcastMessage(string method) { Deliver(method, false, null, true); }
 
-		void Deliver(string method, bool hasArg, object arg, bool broadcast)
+		void Deliver(string method, bool hasArg, object arg, bool broadcast, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
 			foreach (GameObject go in broadcast ? Tree() : new[] { this })
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						received |= c is MonoBehaviour b && PlayerLoop.Call(b, method, hasArg, arg);
-			if (!received) Debug.LogError("SendMessage " + method + " has no receiver on " + name + "!");
+			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver on " + name + "!");
 		}
 
 		internal IEnumerable<GameObject> Tree()

@@ -18,9 +18,11 @@ namespace UnityEngine
 		internal static int frameCount;
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
-		// Clears all objects and the host's input: the next run plays a new scene.
+		// Destroys all objects, as a scene load does, and clears the host's input: the next run plays a
+		// new scene.
 		public static void NewScene()
 		{
+			foreach (GameObject g in objects.ToArray()) if (g && g.transform.parent == null) Remove(g);
 			objects.Clear();
 			routines.Clear();
 			doomed.Clear();
