@@ -97,6 +97,7 @@ public class GameScene
 		for (int i = 0; i < 2; i++)
 		{
 			s.blueStars[i] = Box("Treasure" + i, null, new Vector3(1500 - 3000 * i, 20, 1500), new Vector3(20, 20, 20), "bluestar", 2, true).gameObject;
+			s.blueStars[i].AddComponent<TreasureChest>();
 			s.blueStars[i].SetActive(false);
 		}
 		s.blueStarLocations = new[] { "on the east island", "on the west island" };

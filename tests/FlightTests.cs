@@ -82,6 +82,7 @@ public class FlightTests : EngineTest
 	{
 		Play();
 		TakeOff(30);
+		Assert.Equal(1, plane.GetComponent<AudioSource>().volume);
 		settings.gasDecreaseRate = 0.5f;
 		Hold(0, 0);
 		while (settings.gas > 0.2f) PlayerLoop.Run(1);
@@ -152,7 +153,9 @@ public class FlightTests : EngineTest
 		Assert.Same(plane, blue.GetComponent<Magnetized>().planeMovement);
 		Assert.Single(plane.twinkler.oneShots);
 		Seconds(0.6f);
-		Assert.True(plane.twinkler.oneShots.Count >= 3);
+		Assert.Equal(3, plane.twinkler.oneShots.Count);
+		Assert.Equal(1, settings.blueStarsCollected);
+		Assert.DoesNotContain("no receiver", log.ToString());
 		Assert.True(Vector3.Distance(blue.transform.position, plane.GetStarHitLocation()) < 1);
 		settings.AutoLand();
 		Assert.Equal(10 + 5, settings.totalPoints);
@@ -296,7 +299,9 @@ public class FlightTests : EngineTest
 	[Fact]
 	public void GaugesFollowThePlane()
 	{
+		PlayerPrefs.SetString("optionenvironment", "Night");
 		Play();
+		Assert.Equal(Color.white, scene.distance.guiText.material.color);
 		Transform controls = scene.controls.transform;
 		float Needle(string name) { return controls.Find(name).localEulerAngles.z; }
 		Assert.Equal(180, Needle("Airspeed"), 0.01f);

@@ -127,7 +127,6 @@ public class MenuTests : EngineTest
 		PlayerPrefs.SetString("optionjoystick", "Accelerometer");
 		PlayerPrefs.SetString("optionenvironment", "Night");
 		PlayerPrefs.SetInt("optionsound", 0);
-		PlayerPrefs.SetInt("optioneasymode", 1);
 		PlayerPrefs.SetInt("optionfreeflight", 1);
 		PlayerPrefs.SetFloat("optionsensitivity", 0.8f);
 		var options = Wired<MenuOptions>();
@@ -154,13 +153,15 @@ public class MenuTests : EngineTest
 		Assert.Equal("MainMenu", Application.requestedLevel);
 		Assert.False(options.gui.activeSelf || options.pleaseWait.activeSelf);
 		PlayerPrefs.path = PlayerPrefs.path;
-		Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { PlayerPrefs.GetInt("optionsound"), PlayerPrefs.GetInt("optioneasymode"), PlayerPrefs.GetInt("optionfreeflight"), PlayerPrefs.GetInt("seenoptions") });
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { PlayerPrefs.GetInt("optionsound"), PlayerPrefs.GetInt("optioneasymode"), PlayerPrefs.GetInt("optionfreeflight"), PlayerPrefs.GetInt("seenoptions") });
 		Assert.Equal(0.8f, PlayerPrefs.GetFloat("optionsensitivity"));
 		Locks.launchingOptionsFromPlaneSelect = true;
 		options.OnDone();
 		Assert.Equal("game", Application.requestedLevel);
 		Assert.True(options.pleaseWait.activeSelf);
 		Assert.False(Locks.launchingOptionsFromPlaneSelect);
+		Play();
+		Assert.True(settings.easyMode);
 	}
 
 	[Fact]

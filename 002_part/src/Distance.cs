@@ -19,7 +19,7 @@ public class Distance : MonoBehaviour {
 		}
 		 else {
 			var env = PlayerPrefs.GetString("optionenvironment");
-			if (env == "night") guiText.material.color = Color.white; else guiText.material.color = Color.black;
+			if (env == "Night") guiText.material.color = Color.white; else guiText.material.color = Color.black;
 			if (Locks.device == Device.iPad) guiText.fontSize = 20; else if (Locks.device == Device.iPhone) guiText.fontSize = 16; else if (Locks.device == Device.AndroidTablet) guiText.fontSize = 20; else if (Locks.device == Device.AndroidPhone) guiText.fontSize = 18;
 		}
 	}
@@ -32,7 +32,7 @@ public class Distance : MonoBehaviour {
 		if (!target || !destination) return;
 		startingDistance = Vector3.Distance(target.position, destination.position) * 0.01f;
 		var env = PlayerPrefs.GetString("optionenvironment");
-		if (env == "night") guiText.material.color = Color.white; else guiText.material.color = Color.black;
+		if (env == "Night") guiText.material.color = Color.white; else guiText.material.color = Color.black;
 	}
 	
 	public virtual  void  FixedUpdate ()  {

@@ -39,9 +39,9 @@ public class MenuOptions : MonoBehaviour
 		controlList.value = PlayerPrefs.GetString("optionjoystick", "Joystick");
 		timeOfDayList.value = PlayerPrefs.GetString("optionenvironment", "Day");
 		soundToggle.value = PlayerPrefs.GetInt("optionsound", 1) == 1;
-		// The toggle shows "never crash", so it is checked when easy mode is stored as 0; OnDone
-		// writes the inverse back.
-		nevercrashToggle.value = PlayerPrefs.GetInt("optioneasymode", 0) == 0;
+		// The toggle shows "never crash", which easy mode is, so it is checked when easy mode is
+		// stored as 1.
+		nevercrashToggle.value = PlayerPrefs.GetInt("optioneasymode", 0) == 1;
 		unlimitedFuelToggle.value = PlayerPrefs.GetInt("optionfreeflight", 0) == 1;
 		sensitivitySlider.sliderValue = PlayerPrefs.GetFloat("optionsensitivity", 0.5f);
 	}
@@ -58,7 +58,7 @@ public class MenuOptions : MonoBehaviour
 		PlayerPrefs.SetString("optionjoystick", controlList.value);
 		PlayerPrefs.SetString("optionenvironment", timeOfDayList.value);
 		PlayerPrefs.SetInt("optionsound", !soundToggle.value ? 0 : 1);
-		PlayerPrefs.SetInt("optioneasymode", !nevercrashToggle.value ? 1 : 0);
+		PlayerPrefs.SetInt("optioneasymode", !nevercrashToggle.value ? 0 : 1);
 		PlayerPrefs.SetInt("optionfreeflight", !unlimitedFuelToggle.value ? 0 : 1);
 		PlayerPrefs.SetFloat("optionsensitivity", sensitivitySlider.sliderValue);
 		// Marks that the options screen has been confirmed at least once.

@@ -634,9 +634,6 @@ public partial class Settings : MonoBehaviour
 			go = planes[index];
 			go.SetActive(true);
 			target = go.transform;
-			AudioSource aud = (AudioSource)target.gameObject.GetComponent(typeof(AudioSource));
-			if(aud)
-				aud.volume = 0f;
 			// An index past the end of targetRendererArray or an empty entry falls back to the
 			// child named "#rend".
 			if(targetRendererArray.Length <= index || targetRendererArray[index].Equals(string.Empty))
