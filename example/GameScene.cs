@@ -115,6 +115,8 @@ public class GameScene
 		s.labelsToFixInPhone = new UILabel[0];
 		s.inGameStuff = new GameObject("InGameStuff");
 		s.startScreen = Hidden("StartScreen");
+		s.showStartScreenToggle = Add<UIToggle>("ShowAgain", s.startScreen.transform);
+		s.showStartScreenToggle.value = true;
 		s.totalsScreen = Hidden("TotalsScreen");
 		s.starsLabel = Add<UILabel>("StarsLabel", s.inGameStuff.transform);
 		s.starsLabel.gameObject.AddComponent<UITweener>();

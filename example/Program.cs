@@ -6,12 +6,15 @@ using UnityEngine;
 
 string folder = AppContext.BaseDirectory;
 PlayerPrefs.path = Path.Combine(folder, "PlayerPrefs.txt");
-PlayerPrefs.SetInt("showstartscreen", 0);
 Debug.output = new StreamWriter(Path.Combine(folder, "player.log")) { AutoFlush = true };
 UnityEngine.Random.InitState(3);
 
 GameScene scene = GameScene.Build(3);
 Settings settings = scene.settings;
+// The first frame starts the scene on the start screen; its button starts the game.
+PlayerLoop.Run(1);
+Console.WriteLine("Start screen {0}; its button is pressed", settings.startScreen.activeSelf ? "shown" : "skipped");
+settings.OnPlay();
 settings.gasDecreaseRate = 0.04f;
 PlaneMovement plane = scene.plane;
 float stickX = 0, stickY = 0, turnUntil = 0;

@@ -21,7 +21,7 @@ public class FlightTests : EngineTest
 	}
 
 	[Fact]
-	public void SetupPutsThePlaneOnAStartingPointBehindTheStartScreen()
+	public void SetupPutsThePlaneOnAStartingPointBehindTheStartScreenUntilItsButton()
 	{
 		Play(startScreen: true);
 		Assert.True(plane.gameObject.activeSelf);
@@ -29,6 +29,12 @@ public class FlightTests : EngineTest
 		Assert.StartsWith("The treasure chest is on the ", settings.missionLabel.GetComponent<UILabel>().text);
 		Assert.True(settings.startScreen.activeSelf);
 		Assert.False(settings.inGameStuff.activeSelf || scene.throttle.gameObject.activeSelf || settings.gameStarted);
+		settings.showStartScreenToggle.value = false;
+		settings.OnPlay();
+		Assert.True(settings.gameStarted && settings.inGameStuff.activeSelf && scene.throttle.gameObject.activeSelf);
+		Assert.False(settings.startScreen.activeSelf);
+		Play(startScreen: true);
+		Assert.True(settings.gameStarted && !settings.startScreen.activeSelf);
 	}
 
 	[Fact]

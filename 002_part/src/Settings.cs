@@ -362,6 +362,15 @@ public partial class Settings : MonoBehaviour
 		}
 	}
 	
+	// The start screen's button. A ticked toggle shows the screen again next session.
+	public virtual void OnPlay()
+	{
+		PlayerPrefs.SetInt("showstartscreen", showStartScreenToggle.value ? 1 : 0);
+		startScreen.SetActive(false);
+		SetInGameStuffActive(true);
+		gameStarted = true;
+	}
+	
 	public virtual void firstThrottle()
 	{
 		if(!freeFlight)
