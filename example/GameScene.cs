@@ -60,7 +60,6 @@ public class GameScene
 		Game.destinationAirport = destinationAirport;
 		var scene = new GameScene();
 		Settings s = scene.settings = Add<Settings>("Settings");
-		Add<Locks>("Locks");
 
 		Box("Ground", null, new Vector3(0, -50, 0), new Vector3(30000, 100, 30000));
 		scene.water = Box("Sea", null, new Vector3(0, -1, 9000), new Vector3(4000, 4, 4000), "water", 10).gameObject;

@@ -25,6 +25,7 @@ public abstract class EngineTest : IDisposable
 		Locks.launchingOptionsFromPlaneSelect = false;
 		Billing.AppStore.PayForTest(false);
 		Application.requestedLevel = Application.openedURL = null;
+		Application.loadedLevel = 0;
 		AudioListener.volume = 1;
 		Screen.width = 1024;
 		Screen.height = 768;

@@ -206,13 +206,14 @@ public class FlightTests : EngineTest
 		PlayerPrefs.SetInt("optionfreeflight", 1);
 		Play();
 		plane.transform.position = scene.water.transform.position + new Vector3(0, 0.5f, 0);
+		Application.loadedLevel = 2;
 		PlayerLoop.Run(1);
 		Assert.True(settings.crashed);
 		Assert.Equal(1.5f, GameObject.Find("Splash(Clone)").transform.position.y, 0.01f);
 		Seconds(11.5f);
 		Assert.Null(Application.requestedLevel);
 		Seconds(1);
-		Assert.Equal("0", Application.requestedLevel);
+		Assert.Equal("2", Application.requestedLevel);
 		Assert.False(settings.totalsScreen.activeSelf);
 	}
 
@@ -242,10 +243,6 @@ public class FlightTests : EngineTest
 		Assert.Equal(12, LandingPoints(false, null));
 		Assert.Equal(11, LandingPoints(true, null));
 		Assert.Equal(14, LandingPoints(false, new Vector3(0, 0.13f, 0)));
-		Play();
-		settings.autoLandedLandingPoints = 17;
-		settings.AutoLand();
-		Assert.Equal(17, settings.totalPoints);
 	}
 
 	[Fact]

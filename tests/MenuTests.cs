@@ -36,7 +36,9 @@ public class MenuTests : EngineTest
 		UILabel label = prefs.purchaseFailedLabel;
 		prefs.PurchaseFailed("Unknown Reason (code 3)");
 		Assert.Equal("Purchase Failed", label.text);
+		label.text = "";
 		prefs.PurchaseFailed(null);
+		Assert.Equal("Purchase Failed", label.text);
 		Assert.True(label.gameObject.activeSelf);
 		prefs.PurchaseFailed("User cancelled");
 		Assert.False(label.gameObject.activeSelf);

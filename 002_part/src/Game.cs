@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class Game : MonoBehaviour {
-	public static int destinationAirport;
+	public static int destinationAirport ;
 	
-	public static bool lastPlaneLocation;
+	public static bool lastPlaneLocation ;
 	
 }

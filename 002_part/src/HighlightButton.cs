@@ -4,6 +4,6 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class HighlightButton : MonoBehaviour {
-	public bool acceptInput = true;
+	public bool acceptInput ;
 	
 }

@@ -14,15 +14,23 @@ public enum Level { Baby, Toddler }
 /// </summary>
 [System.Serializable]
 public class Locks : MonoBehaviour {
-	public static Device device;
-	public static OS os;
-	public static Level level;
-	public static Store store;
-	public static Quality quality;
-	public static string vehicleName;
-	public static GameObject notificationListener;
-	public static bool enUS;
-	public static bool launchingOptionsFromPlaneSelect;
+	public static Device device ;
+	
+	public static OS os ;
+	
+	public static Level level ;
+	
+	public static Store store ;
+	
+	public static Quality quality ;
+	
+	public static string vehicleName ;
+	
+	public static GameObject notificationListener ;
+	
+	public static bool enUS ;
+	
+	public static bool launchingOptionsFromPlaneSelect ;
 	
 	public static void PurchaseFullGame ()  {
 		var error = AppStore.Purchase("FullGame");
@@ -56,16 +64,15 @@ public class Locks : MonoBehaviour {
 	}
 	
 	// A paid full game is kept as "bought", which the store screen reads.
-	static void Unlock ()  {
+	private static void Unlock ()  {
 		PlayerPrefs.SetInt("bought", 1);
-		PlayerPrefs.Save();
 	}
 	
-	static void Answer ( string error )  {
+	private static void Answer ( string error )  {
 		if (error == null) Notify("PurchaseSuccessful", null); else Notify("PurchaseFailed", error);
 	}
 	
-	static void Notify ( string message , string error )  {
+	private static void Notify ( string message , string error )  {
 		if (notificationListener) notificationListener.SendMessage(message, error, SendMessageOptions.DontRequireReceiver);
 	}
 	

@@ -35,11 +35,9 @@ public class UISlider : MonoBehaviour
 
 public class UITweener : MonoBehaviour
 {
-	// How often the tween was played, and in which direction last.
+	// How often the tween was played.
 	public int plays;
-	public bool forward;
-	public float tweenFactor;
 
-	public void ResetToBeginning() { tweenFactor = 0; }
-	public void Play(bool forward) { plays++; this.forward = forward; }
+	public void ResetToBeginning() { }
+	public void Play(bool forward) { plays++; }
 }

@@ -20,11 +20,11 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1, pitch = 1, pan, panLevel;
-		public bool playOnAwake, loop, isPlaying;
+		public bool playOnAwake, loop;
 		public AudioClip clip;
 		public AudioRolloffMode rolloffMode;
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
 	}
 

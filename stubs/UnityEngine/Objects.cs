@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine), not the engine: objects, components and messages,
-// written from the scripts' calls so that they run here. See shared/STANDIN.md and the README.
+// written from the scripts' calls so that they run here. See the README.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && !this; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		// Marks the object; the player loop destroys it at the end of the frame.
 		public static void Destroy(Object o) { if (o) PlayerLoop.doomed.Add(o); }
@@ -148,7 +147,6 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return gameObject.tag == tag; }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 
@@ -221,9 +219,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
