@@ -73,6 +73,7 @@ public class GameScene
 			Box("Gear", airport, Vector3.zero, new Vector3(80, 20, 1300), "gearcontroller", 2, true);
 			Box("Star", airport, new Vector3(0, 2, -450), new Vector3(10, 10, 10), "star", 2, true);
 			Make("StartingPoint", airport, new Vector3(0, 0.5f, -550));
+			Make("HeliStartingPoint", airport, new Vector3(100, 0.5f, -550)).SetActive(false);
 		}
 
 		GameObject planeObject = Hidden("Plane");

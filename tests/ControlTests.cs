@@ -99,6 +99,12 @@ public class ControlTests : EngineTest
 		Assert.Equal(80, body.transform.eulerAngles.y, 0.01f);
 		Assert.InRange(body.transform.position.magnitude, 5.5f, 6.1f);
 		Assert.True(body.transform.position.x > 2);
+		Input.touches = new[] { new Touch { fingerId = 2, phase = TouchPhase.Began, position = new Vector2(425, 25) } };
+		PlayerLoop.Run(1);
+		Input.touches = new[] { new Touch { fingerId = 2, phase = TouchPhase.Stationary, position = new Vector2(425, 25) }, new Touch { fingerId = 3, phase = TouchPhase.Ended, position = new Vector2(600, 300) } };
+		PlayerLoop.Run(1);
+		Assert.True(button.isButtonDown());
+		Assert.Same(button.downState, button.guiTexture.texture);
 	}
 
 	[Fact]

@@ -55,6 +55,14 @@ public class FlightTests : EngineTest
 		Seconds(2);
 		Assert.InRange(plane.transform.eulerAngles.z, 300, 350);
 		Assert.InRange(plane.rotationy, 10, 90);
+		PlayerPrefs.SetString("optiondifficulty", "hard");
+		scene = GameScene.Build(3);
+		plane.vtol = true;
+		TakeOff(40);
+		Input.touches = new[] { GameScene.On(scene.throttle, 0, -1, 0, TouchPhase.Moved) };
+		Seconds(3);
+		Assert.False(plane.grounded);
+		Assert.True(plane.speed < 100);
 	}
 
 	[Fact]

@@ -309,6 +309,8 @@ public class PlaneMovement : MonoBehaviour
             {
                 vtolResponsiveness = 2.5f;
                 minimumAirspeed = 30f;
+                easyMinimumAirspeed = minimumAirspeed;
+                hardMinimumAirspeed = minimumAirspeed;
                 slowspeed = 10f;
                 vtolTransMax = maxSpeed * 0.5f;
                 vtolHoverMax = minimumAirspeed;
@@ -1125,7 +1127,8 @@ public class PlaneMovement : MonoBehaviour
         }
         // Throttle in [-1,1] is mapped to a target speed in [0, maxSpeed]. For example, a throttle
         // of 0 with maxSpeed 6000 gives 3000.
-        float num19 = (getThrottle() + 1f) / 2f * maxSpeed;
+        float throttle = getThrottle();
+        float num19 = (throttle + 1f) / 2f * maxSpeed;
         if (gliding)
         {
             if (grounded)
@@ -1184,7 +1187,7 @@ public class PlaneMovement : MonoBehaviour
                 // On the ground with less than half throttle the plane gains speed at 20% of
                 // throttleRate, and on a runway at 35%. This keeps taxiing slow until the stick is
                 // pushed well forward.
-                speed = ((!grounded || !(getThrottle() < 0.5f)) ? ((!onRunway) ? (speed + num21) : (speed + num21 * 0.35f)) : (speed + num21 * 0.2f));
+                speed = ((!grounded || !(throttle < 0.5f)) ? ((!onRunway) ? (speed + num21) : (speed + num21 * 0.35f)) : (speed + num21 * 0.2f));
                 if (speed > num19)
                 {
                     speed = num19;
@@ -1299,7 +1302,7 @@ public class PlaneMovement : MonoBehaviour
                         // engine and a 14% chance of restoring a silent one. This gives the
                         // coughing effect.
                         audioSource.pitch = 0.7f;
-                        if (audioSource.volume == 1f)
+                        if (audioSource.volume == volumeMax)
                         {
                             if (UnityEngine.Random.value < 0.07f)
                             {

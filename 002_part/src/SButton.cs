@@ -12,6 +12,8 @@ public class SButton : MonoBehaviour
 
 	public bool ButtonPressed;
 
+	private int fingerId;
+
 	public virtual void Start()
 	{
 		g = (GUITexture)GetComponent(typeof(GUITexture));
@@ -26,13 +28,14 @@ public class SButton : MonoBehaviour
 			int length = touches.Length;
 			for (; i < length; i++)
 			{
-				// A touch beginning on the button presses it.
+				// A touch beginning on the button presses it, and the end of that touch releases it.
 				if ((touches[i].phase == TouchPhase.Began) && guiTexture.HitTest(touches[i].position))
 				{
 					g.guiTexture.texture = downState;
 					ButtonPressed = true;
+					fingerId = touches[i].fingerId;
 				}
-				else if (touches[i].phase == TouchPhase.Ended)
+				else if ((touches[i].phase == TouchPhase.Ended) && (touches[i].fingerId == fingerId))
 				{
 					g.guiTexture.texture = upState;
 					ButtonPressed = false;
