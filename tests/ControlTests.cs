@@ -83,7 +83,7 @@ public class ControlTests : EngineTest
 		button.gameObject.AddComponent<GUITexture>().pixelInset = new Rect(400, 0, 50, 50);
 		button.upState = new Texture2D();
 		button.downState = new Texture2D();
-		var body = Make<e>("Body");
+		var body = Make<JoystickMover>("Body");
 		body.moveJoystick = Stick<SJoystick>(0);
 		body.rotateJoystick = Stick<SJoystick>(200);
 		Input.touches = new[] { Finger(body.moveJoystick, 0, 0, 0, TouchPhase.Began), Finger(body.rotateJoystick, 0, 0, 1, TouchPhase.Began), new Touch { fingerId = 2, phase = TouchPhase.Began, position = new Vector2(425, 25) } };
@@ -112,7 +112,7 @@ public class ControlTests : EngineTest
 	{
 		GameScene.Box("Ground", null, new Vector3(0, -5, 0), new Vector3(1000, 10, 1000));
 		Make<Camera>("Camera").tag = "MainCamera";
-		var walker = Make<h>("Walker");
+		var walker = Make<JoystickWalker>("Walker");
 		walker.gameObject.AddComponent<CharacterController>();
 		walker.moveJoystick = Stick<SJoystick>(0);
 		walker.transform.position = new Vector3(0, 5, 0);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class h : MonoBehaviour
+public class JoystickWalker : MonoBehaviour
 {
 	public SJoystick moveJoystick;
 
@@ -18,7 +18,7 @@ public class h : MonoBehaviour
 
 	private bool grounded;
 
-	public h()
+	public JoystickWalker()
 	{
 		speed = 6f;
 		jumpSpeed = 8f;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class e : MonoBehaviour
+public class JoystickMover : MonoBehaviour
 {
 	public SJoystick moveJoystick;
 
@@ -12,7 +12,7 @@ public class e : MonoBehaviour
 
 	public int moveSpeed;
 
-	public e()
+	public JoystickMover()
 	{
 		rotSpeed = 80;
 		moveSpeed = 6;
