@@ -44,11 +44,10 @@ public class Alert : MonoBehaviour {
 	/// = 89.6 pixels.
 	/// </summary>
 	public virtual  float GetFactor ()  {
-		var width = 1f;
-		width = Screen.height + Screen.width;
-		width /= 2;
-		width *= 0.1f;
-		return width;
+		float unit = Screen.height + Screen.width;
+		unit /= 2;
+		unit *= 0.1f;
+		return unit;
 	}
 	
 	/// <summary>
@@ -68,8 +67,8 @@ public class Alert : MonoBehaviour {
 	/// restoreWait decides which one wins.
 	/// </summary>
 	public virtual  void  Setup ()  {
-		var width = GetFactor();
-		var bigButton = width * 5;
+		var unit = GetFactor();
+		var bigButton = unit * 5;
 		var offset = 45;
 		missionSuccessBackground.pixelInset = new Rect((Screen.width - bigButton) / 2, (Screen.height - bigButton) / 2, bigButton, bigButton);
 		// The auto-land panel sits near the bottom-left corner, shifted down by offset pixels; the
@@ -77,11 +76,11 @@ public class Alert : MonoBehaviour {
 		autoLandBackground.pixelInset = new Rect(0, -offset, bigButton, bigButton);
 		missionSuccessBackground.enabled = false;
 		autoLandBackground.enabled = false;
-		alertButtonOk.pixelInset = new Rect(width, width * 1.5f, width * 3, width);
-		alertButtonYes.pixelInset = new Rect(width, width * 1.5f, width * 3, width);
-		alertButtonUnlock.pixelInset = new Rect(width, width * 1.5f, width * 3, width);
-		alertButtonCancel.pixelInset = new Rect(width, width * 0.2f, width * 3, width);
-		alertButtonNo.pixelInset = new Rect(width, width * 0.2f, width * 3, width);
+		alertButtonOk.pixelInset = new Rect(unit, unit * 1.5f, unit * 3, unit);
+		alertButtonYes.pixelInset = new Rect(unit, unit * 1.5f, unit * 3, unit);
+		alertButtonUnlock.pixelInset = new Rect(unit, unit * 1.5f, unit * 3, unit);
+		alertButtonCancel.pixelInset = new Rect(unit, unit * 0.2f, unit * 3, unit);
+		alertButtonNo.pixelInset = new Rect(unit, unit * 0.2f, unit * 3, unit);
 		missionSuccessAlertButtonOk.enabled = false;
 		alertButtonOk.enabled = false;
 		alertButtonYes.enabled = false;
@@ -96,22 +95,22 @@ public class Alert : MonoBehaviour {
 		SetEnabled(restoreFailedBackground, false);
 		SetEnabled(restoreWaitBackground, false);
 		if (Locks.device == Device.iPad) {
-			alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + width * 0.25f, Screen.height / 2 - width * 0.27f);
+			alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + unit * 0.25f, Screen.height / 2 - unit * 0.27f);
 			alertRewardText.material.color = Color.white;
 			alertRewardText.enabled = false;
 			alertRewardText.fontSize = 60;
 			// Narrower iPad screens get a smaller downward shift so the reward text stays inside
 			// the background.
-			if (Screen.width <= 1024) alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + width * 0.25f, Screen.height / 2 - width * 0.11f);
+			if (Screen.width <= 1024) alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + unit * 0.25f, Screen.height / 2 - unit * 0.11f);
 		}
 		 else if (Locks.device == Device.iPhone) {
-			alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + width * 0.25f, Screen.height / 2 - width * 0.27f);
+			alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + unit * 0.25f, Screen.height / 2 - unit * 0.27f);
 			alertRewardText.material.color = Color.white;
 			alertRewardText.enabled = false;
 			alertRewardText.fontSize = 30;
 		}
 		 else if (Locks.os == OS.Android) {
-			alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + width * 0.25f, Screen.height / 2 - width * 0.27f);
+			alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + unit * 0.25f, Screen.height / 2 - unit * 0.27f);
 			alertRewardText.material.color = Color.white;
 			alertRewardText.enabled = false;
 			alertRewardText.fontSize = 60;
@@ -119,47 +118,47 @@ public class Alert : MonoBehaviour {
 			// further.
 			if (Screen.width < 1300) {
 				alertRewardText.anchor = TextAnchor.MiddleLeft;
-				alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + width * 0.25f, Screen.height / 2 - width * 0.43f);
+				alertRewardText.pixelOffset = new Vector2(Screen.width / 2 + unit * 0.25f, Screen.height / 2 - unit * 0.43f);
 			}
 		}
 		if (missionSuccess) {
 			missionSuccessBackground.enabled = true;
 			missionSuccessAlertButtonOk.enabled = true;
 			alertRewardText.enabled = true;
-			missionSuccessAlertButtonOk.pixelInset = new Rect(Screen.width / 2 - width * 1.5f, Screen.height / 2 - width * 2.1f, width * 3, width);
+			missionSuccessAlertButtonOk.pixelInset = new Rect(Screen.width / 2 - unit * 1.5f, Screen.height / 2 - unit * 2.1f, unit * 3, unit);
 		}
 		 else if (autoLand) {
 			autoLandBackground.enabled = true;
 			alertButtonYes.enabled = true;
 			alertButtonNo.enabled = true;
-			alertButtonYes.pixelInset = new Rect(width, width * 1.5f - offset + 10, width * 3, width);
-			alertButtonNo.pixelInset = new Rect(width, width * 0.2f - offset + 10, width * 3, width);
+			alertButtonYes.pixelInset = new Rect(unit, unit * 1.5f - offset + 10, unit * 3, unit);
+			alertButtonNo.pixelInset = new Rect(unit, unit * 0.2f - offset + 10, unit * 3, unit);
 		}
 		 else if (restoreSuccess) {
 			restoreSuccessBackground.enabled = true;
 			restoreAlertButtonOk.enabled = true;
-			restoreSuccessBackground.pixelInset = new Rect(Screen.width / 2 - width * 2, Screen.height / 2 - width * 2.5f, width * 4, width * 5);
+			restoreSuccessBackground.pixelInset = new Rect(Screen.width / 2 - unit * 2, Screen.height / 2 - unit * 2.5f, unit * 4, unit * 5);
 			// The OK button is half the background's width and 0.3 of that in height, centred
 			// horizontally.
-			restoreAlertButtonOk.pixelInset = new Rect(Screen.width / 2 - width, Screen.height / 2 - width * 1.5f, width * 2, width * 2 * 0.3f);
+			restoreAlertButtonOk.pixelInset = new Rect(Screen.width / 2 - unit, Screen.height / 2 - unit * 1.5f, unit * 2, unit * 2 * 0.3f);
 		}
 		 else if (restoreFailed) {
 			restoreFailedBackground.enabled = true;
 			restoreAlertButtonOk.enabled = true;
-			restoreFailedBackground.pixelInset = new Rect(Screen.width / 2 - width * 2, Screen.height / 2 - width * 2.5f, width * 4, width * 5);
-			restoreAlertButtonOk.pixelInset = new Rect(Screen.width / 2 - width, Screen.height / 2 - width * 1.5f, width * 2, width * 2 * 0.3f);
+			restoreFailedBackground.pixelInset = new Rect(Screen.width / 2 - unit * 2, Screen.height / 2 - unit * 2.5f, unit * 4, unit * 5);
+			restoreAlertButtonOk.pixelInset = new Rect(Screen.width / 2 - unit, Screen.height / 2 - unit * 1.5f, unit * 2, unit * 2 * 0.3f);
 		}
 		 else if (restoreWait) {
 			restoreWaitBackground.enabled = true;
-			restoreWaitBackground.pixelInset = new Rect(Screen.width / 2 - width * 2, Screen.height / 2 - width * 2.5f, width * 4, width * 5);
+			restoreWaitBackground.pixelInset = new Rect(Screen.width / 2 - unit * 2, Screen.height / 2 - unit * 2.5f, unit * 4, unit * 5);
 		}
 	}
 	
 	/// <summary>
 	/// Skips the call when the texture is missing instead of throwing.
 	/// </summary>
-	public virtual  void  SetEnabled ( GUITexture guiTexture , bool  @bool )  {
-		if (guiTexture) guiTexture.enabled = @bool;
+	public virtual  void  SetEnabled ( GUITexture guiTexture , bool  enable )  {
+		if (guiTexture) guiTexture.enabled = enable;
 	}
 	
 	public virtual void Main ()  {

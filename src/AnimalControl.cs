@@ -110,17 +110,17 @@ public class AnimalControl : MonoBehaviour {
 	}
 	
 	public virtual  float getHorizontalAxis ()  {
-		var a = default( float );
+		var horiz = default( float );
 		if (settings.touchscreen) {
 			var hitTouch = false;
-			var t = default( Vector2 );
+			var touchPosition = default( Vector2 );
 			foreach (var touch in Input.touches) {
-				t = touch.position;
+				touchPosition = touch.position;
 				if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary) {
-					var newIn = t.x / Screen.width * 2 - 1;
+					var newHoriz = touchPosition.x / Screen.width * 2 - 1;
 					touchScreenTouching = true;
-					lastTouchVal = newIn;
-					a = newIn;
+					lastTouchVal = newHoriz;
+					horiz = newHoriz;
 					hitTouch = true;
 				}
 			}
@@ -128,27 +128,26 @@ public class AnimalControl : MonoBehaviour {
 			// turning until a new touch arrives.
 			if (!hitTouch) {
 				touchScreenTouching = false;
-				a = lastTouchVal;
+				horiz = lastTouchVal;
 			}
 		}
-		 else if (developmentMode) a = Input.GetAxis("Horizontal") * 1.5f; else if (!settings.accelerometer) a = settings.joystick2.position.x * 1.5f; else {
+		 else if (developmentMode) horiz = Input.GetAxis("Horizontal") * 1.5f; else if (!settings.accelerometer) horiz = settings.joystick2.position.x * 1.5f; else {
 			var tilt = Vector3.zero;
 			tilt.x = -Input.acceleration.y;
 			tilt.z = Input.acceleration.x;
 			if (!(tilt.sqrMagnitude <= 1)) tilt.Normalize();
-			a = tilt.z * PlaneMovement.accelerometerHorizFactorHigh;
-			a = Mathf.Clamp(a, -1, 1);
+			horiz = tilt.z * PlaneMovement.accelerometerHorizFactorHigh;
+			horiz = Mathf.Clamp(horiz, -1, 1);
 			// Smooths tilt steering over time. The lerp step of fixedDeltaTime*26 is about 0.52 at
 			// 0.02 seconds, so it closes roughly half the gap each step.
-			lastHoriz = Mathf.Lerp(lastHoriz, a, Time.fixedDeltaTime * horizLerp);
-			a = lastHoriz;
+			lastHoriz = Mathf.Lerp(lastHoriz, horiz, Time.fixedDeltaTime * horizLerp);
+			horiz = lastHoriz;
 		}
-		return a * inputModifier;
+		return horiz * inputModifier;
 	}
 	
 	public virtual  void  FixedUpdate ()  {
-		var v = 0f;
-		v = getVerticalAxis();
+		var v = getVerticalAxis();
 		steer = getHorizontalAxis();
 		lastAccel = v;
 		transform.Translate(0, 0, v * Time.fixedDeltaTime * speed);
@@ -184,14 +183,13 @@ public class AnimalControl : MonoBehaviour {
 	
 	public virtual  void  Ground ()  {
 		var hit = default( RaycastHit );
-		var hit2 = hit;
 		// Casts from 100 units above over 200 units, so ground within 100 units above or below is
 		// found. On a miss the position is left unchanged.
-		if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 100, transform.position.z), down, out hit2, 200)) {
-			transform.position = new Vector3(transform.position.x, hit2.point.y, transform.position.z);
+		if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 100, transform.position.z), down, out hit, 200)) {
+			transform.position = new Vector3(transform.position.x, hit.point.y, transform.position.z);
 			// Eases the up axis toward the surface normal instead of snapping, to avoid jerky
 			// tilts.
-			transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.FromToRotation(transform.up, hit2.normal) * transform.rotation, Time.fixedDeltaTime * 2f);
+			transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.FromToRotation(transform.up, hit.normal) * transform.rotation, Time.fixedDeltaTime * 2f);
 		}
 	}
 	

@@ -40,8 +40,8 @@ public class Distance : MonoBehaviour {
 		if (tooClose) guiText.text = "DISTANCE: ---"; else {
 			// Horizontal distance only, in hundreds of units and truncated. Values under 100 get a
 			// leading zero, so 42 shows as 042, but 5 shows only as 05.
-			var showDebug = (int)(Vector3.Distance(new Vector3(target.position.x, 0, target.position.z), new Vector3(destination.position.x, 0, destination.position.z)) * 0.01f);
-			if (showDebug < 100) guiText.text = "DISTANCE: 0" + showDebug; else guiText.text = "DISTANCE: " + showDebug;
+			var distance = (int)(Vector3.Distance(new Vector3(target.position.x, 0, target.position.z), new Vector3(destination.position.x, 0, destination.position.z)) * 0.01f);
+			if (distance < 100) guiText.text = "DISTANCE: 0" + distance; else guiText.text = "DISTANCE: " + distance;
 		}
 	}
 	

@@ -4,15 +4,15 @@ using UnityEngine;
 [Serializable]
 public class GUIScaling : MonoBehaviour
 {
-	private GUITexture g;
+	private GUITexture texture;
 
 	public Vector2 GameWindowResolition;
 
-	private Vector2 rres;
+	private Vector2 screenSize;
 
-	private float x;
+	private float scaleX;
 
-	private float y;
+	private float scaleY;
 
 	public GUIScaling()
 	{
@@ -20,25 +20,25 @@ public class GUIScaling : MonoBehaviour
 
 	public virtual void Start()
 	{
-		g = (GUITexture)GetComponent(typeof(GUITexture));
-		rres = new Vector2((float)Screen.width, (float)Screen.height);
+		texture = (GUITexture)GetComponent(typeof(GUITexture));
+		screenSize = new Vector2(Screen.width, Screen.height);
 		// Scale factors compare the real screen with the resolution the layout was designed for; a
 		// zero design size gives an infinite factor.
-		x = rres.x / GameWindowResolition.x;
-		y = rres.y / GameWindowResolition.y;
-		Rect inset = g.pixelInset;
-		inset.width = g.pixelInset.width * x;
-		g.pixelInset = inset;
-		inset = g.pixelInset;
+		scaleX = screenSize.x / GameWindowResolition.x;
+		scaleY = screenSize.y / GameWindowResolition.y;
+		Rect inset = texture.pixelInset;
+		inset.width = texture.pixelInset.width * scaleX;
+		texture.pixelInset = inset;
+		inset = texture.pixelInset;
 		// Height uses the horizontal factor as well, which keeps the texture's aspect ratio.
-		inset.height = g.pixelInset.height * x;
-		g.pixelInset = inset;
-		inset = g.pixelInset;
-		inset.x = g.pixelInset.x * x;
-		g.pixelInset = inset;
-		inset = g.pixelInset;
-		inset.y = g.pixelInset.y * y;
-		g.pixelInset = inset;
+		inset.height = texture.pixelInset.height * scaleX;
+		texture.pixelInset = inset;
+		inset = texture.pixelInset;
+		inset.x = texture.pixelInset.x * scaleX;
+		texture.pixelInset = inset;
+		inset = texture.pixelInset;
+		inset.y = texture.pixelInset.y * scaleY;
+		texture.pixelInset = inset;
 	}
 
 	public virtual void Update()

@@ -23,9 +23,9 @@ public class JoystickMover : MonoBehaviour
 		Vector2 moveAxis = moveJoystick.GetAxis();
 		Vector2 rotateAxis = rotateJoystick.GetAxis();
 		// Moves in local space, so the joystick drives relative to the current facing.
-		transform.Translate(moveAxis.x * moveSpeed * Time.deltaTime, (float)0, moveAxis.y * moveSpeed * Time.deltaTime);
+		transform.Translate(moveAxis.x * moveSpeed * Time.deltaTime, 0f, moveAxis.y * moveSpeed * Time.deltaTime);
 		// Only yaw is taken from the rotation joystick.
-		transform.Rotate((float)0, rotateAxis.x * Time.deltaTime * rotSpeed, (float)0);
+		transform.Rotate(0f, rotateAxis.x * Time.deltaTime * rotSpeed, 0f);
 	}
 
 	public virtual void Main()

@@ -37,7 +37,7 @@ public class JoystickWalker : MonoBehaviour
 		{
 			// Steering is only taken while grounded, so direction is kept in the air while gravity
 			// keeps acting.
-			moveDirection = new Vector3(axis.x * Time.deltaTime * 30, (float)0, axis.y * Time.deltaTime * 30);
+			moveDirection = new Vector3(axis.x * Time.deltaTime * 30, 0f, axis.y * Time.deltaTime * 30);
 			// Joystick input is turned into camera-relative direction.
 			moveDirection = Camera.mainCamera.transform.TransformDirection(moveDirection);
 			moveDirection *= speed;

@@ -84,7 +84,7 @@ public class MenuOptions : MonoBehaviour
 	public virtual void OnSound()
 	{
 		// Applies the sound choice at once for preview; it is only persisted by OnDone.
-		AudioListener.volume = (float)(!soundToggle.value ? 0 : 1);
+		AudioListener.volume = !soundToggle.value ? 0 : 1;
 	}
 
 	public virtual void OnEasyModeQustion()

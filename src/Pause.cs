@@ -31,7 +31,7 @@ public class Pause : MonoBehaviour
 		if (!pause && pauseIsActive)
 		{
 			// Returning to the foreground while paused keeps audio muted.
-			AudioListener.volume = (float)0;
+			AudioListener.volume = 0f;
 		}
 	}
 
@@ -46,7 +46,7 @@ public class Pause : MonoBehaviour
 		pauseIsActive = pause;
 		if (pause)
 		{
-			Time.timeScale = (float)0;
+			Time.timeScale = 0f;
 		}
 		else
 		{
@@ -61,7 +61,7 @@ public class Pause : MonoBehaviour
 		// Audio is muted on pause, and restored on resume only when sound is enabled.
 		if (settings.soundOn || pause)
 		{
-			AudioListener.volume = (float)((!pause ? 1 : 0));
+			AudioListener.volume = !pause ? 1 : 0;
 		}
 
 		if (buttons)
@@ -95,12 +95,11 @@ public class Pause : MonoBehaviour
 	/// </summary>
 	public virtual void OnPause()
 	{
-		bool value = true;
 		if (!pauseIsActive)
 		{
 			SetPause(true, true);
 		}
-		else if (pauseIsActive == value)
+		else if (pauseIsActive)
 		{
 			SetPause(false, true);
 		}

@@ -275,9 +275,9 @@ public class PlaneMovement : MonoBehaviour
 
     private float lastTouchVal;
 
-    public virtual void GoFast(bool @bool)
+    public virtual void GoFast(bool goFast)
     {
-        fast = @bool;
+        fast = goFast;
     }
 
     public virtual void Start()

@@ -35,24 +35,24 @@ public class RainEffect : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		if ((bool)planeMovement)
+		if (planeMovement)
 		{
 			// Rain speed grows with plane speed from 20 and caps at 185; at speed 1000 it is 40.
 			float rainSpeed = (planeMovement.speed * 0.02f) + 20;
-			rainSpeed = Mathf.Min(rainSpeed, (float)185);
+			rainSpeed = Mathf.Min(rainSpeed, 185f);
 			Vector3 velocity = particle.localVelocity;
 			velocity.z = -rainSpeed;
 			particle.localVelocity = velocity;
 			float offsetZ = rainSpeed - 40;
 			// The emitter is placed at least 10 units ahead; at rain speed 40 the offset is 0,
 			// clamped to 10.
-			offsetZ = Mathf.Clamp(offsetZ, (float)10, offsetZ);
+			offsetZ = Mathf.Clamp(offsetZ, 10f, offsetZ);
 			Vector3 position = gameObject.transform.localPosition;
 			position.z = offsetZ;
 			gameObject.transform.localPosition = position;
 			position = gameObject.transform.localPosition;
 			// Height follows speed within 20 to 70; at 40 it is 22.
-			position.y = Mathf.Clamp(rainSpeed * 0.55f, (float)20, (float)70);
+			position.y = Mathf.Clamp(rainSpeed * 0.55f, 20f, 70f);
 			gameObject.transform.localPosition = position;
 			Color[] colorAnimation = animator.colorAnimation;
 			int i = 0;
@@ -60,7 +60,7 @@ public class RainEffect : MonoBehaviour
 			{
 				// Slow rain is made up to twice as opaque; at 40 the scale is 1.25, and at 50 or
 				// faster it is 1.
-				float alphaScale = Mathf.Clamp(50 / rainSpeed, (float)1, (float)2);
+				float alphaScale = Mathf.Clamp(50 / rainSpeed, 1f, 2f);
 				colorAnimation[i].a = origAlphas[i] * alphaScale;
 			}
 

@@ -35,11 +35,11 @@ public class RotateProp : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float rotationSpeed = default(float);
+		float rotationSpeed;
 		// A speed of -1 means derive the rate from plane speed, clamped to 1500 to 3100.
 		if (speed == -1)
 		{
-			rotationSpeed = Mathf.Clamp(planeMovement.speed * 1.3f, (float)1500, (float)3100);
+			rotationSpeed = Mathf.Clamp(planeMovement.speed * 1.3f, 1500f, 3100f);
 			if (addRandomVal)
 			{
 				// On phones the rate is scaled by a fresh random factor each frame.

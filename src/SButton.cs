@@ -8,7 +8,7 @@ public class SButton : MonoBehaviour
 
 	public Texture2D downState;
 
-	private GUITexture g;
+	private GUITexture buttonTexture;
 
 	public bool ButtonPressed;
 
@@ -16,7 +16,7 @@ public class SButton : MonoBehaviour
 
 	public virtual void Start()
 	{
-		g = (GUITexture)GetComponent(typeof(GUITexture));
+		buttonTexture = (GUITexture)GetComponent(typeof(GUITexture));
 	}
 
 	public virtual void Update()
@@ -31,13 +31,13 @@ public class SButton : MonoBehaviour
 				// A touch beginning on the button presses it, and the end of that touch releases it.
 				if ((touches[i].phase == TouchPhase.Began) && guiTexture.HitTest(touches[i].position))
 				{
-					g.guiTexture.texture = downState;
+					buttonTexture.texture = downState;
 					ButtonPressed = true;
 					fingerId = touches[i].fingerId;
 				}
 				else if ((touches[i].phase == TouchPhase.Ended) && (touches[i].fingerId == fingerId))
 				{
-					g.guiTexture.texture = upState;
+					buttonTexture.texture = upState;
 					ButtonPressed = false;
 				}
 			}

@@ -873,9 +873,9 @@ public partial class Settings : MonoBehaviour
 			RenderSettings.skybox = skybox;
 	}
 	
-	public virtual void SetInGameStuffActive(bool b)
+	public virtual void SetInGameStuffActive(bool active)
 	{
-		inGameStuff.SetActive(b);
+		inGameStuff.SetActive(active);
 		// Accelerometer and touch screen hide the second joystick even while playing; touch screen
 		// also hides the first one and the throttle line.
 		if(accelerometer || touchscreen)
@@ -885,8 +885,8 @@ public partial class Settings : MonoBehaviour
 		}
 		else
 		{
-			joystick2.gameObject.SetActive(b);
-			joystick2Base.gameObject.SetActive(b);
+			joystick2.gameObject.SetActive(active);
+			joystick2Base.gameObject.SetActive(active);
 		}
 		if(touchscreen)
 		{
@@ -895,8 +895,8 @@ public partial class Settings : MonoBehaviour
 		}
 		else
 		{
-			joystick1.gameObject.SetActive(b);
-			throttleLine.SetActive(b);
+			joystick1.gameObject.SetActive(active);
+			throttleLine.SetActive(active);
 		}
 		if(freeFlight)
 		{

@@ -43,7 +43,7 @@ public class SmoothFollow : MonoBehaviour
 		// damping follows more tightly.
 		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
 		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
-		Quaternion currentRotation = Quaternion.Euler((float)0, currentRotationAngle, (float)0);
+		Quaternion currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
 		transform.position = target.position;
 		// The camera is placed distance units behind the target along the eased yaw, then its
 		// height is set apart.

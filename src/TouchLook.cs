@@ -25,7 +25,7 @@ public class TouchLook : MonoBehaviour
 	public virtual void Update()
 	{
 		// Only touches on the right half of the screen turn the view.
-		Rect rect = new Rect((float)(Screen.width / 2), (float)0, (float)(Screen.width / 2), (float)Screen.height);
+		Rect rect = new Rect(Screen.width / 2, 0, Screen.width / 2, Screen.height);
 		if (Input.touches.Length > 0)
 		{
 			int i = 0;
@@ -41,7 +41,7 @@ public class TouchLook : MonoBehaviour
 					yaw = !invertX ? yaw * -1 : yaw;
 					float pitch = deltaPosition.y * sensitivityY * Time.deltaTime;
 					pitch = !invertY ? pitch * -1 : pitch;
-					transform.localEulerAngles = transform.localEulerAngles + new Vector3(pitch, yaw, (float)0);
+					transform.localEulerAngles = transform.localEulerAngles + new Vector3(pitch, yaw, 0f);
 				}
 			}
 		}

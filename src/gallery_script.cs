@@ -51,14 +51,14 @@ public class gallery_script : MonoBehaviour
 		}
 
 		// Slide progress runs from 0 to 1 over about a third of a second.
-		timer = Mathf.Min(timer + (Time.deltaTime * 3), (float)1);
+		timer = Mathf.Min(timer + (Time.deltaTime * 3), 1f);
 		int i = 0;
 		for (; i < gallery_items.Length; i++)
 		{
 			// Slides every item from its offset relative to the previous target to its offset
 			// relative to the new one; with distance 2, item 3 moves from x=4 to x=2 when the
 			// target steps from 1 to 2.
-			gallery_items[i].pointer.position = new Vector3(Mathf.Lerp((i - old_go_to_item) * distance, (i - go_to_item) * distance, timer), (float)0, (float)0);
+			gallery_items[i].pointer.position = new Vector3(Mathf.Lerp((i - old_go_to_item) * distance, (i - go_to_item) * distance, timer), 0f, 0f);
 			if (rotate)
 			{
 				Vector3 angles = gallery_items[i].pointer.eulerAngles;
@@ -81,7 +81,7 @@ public class gallery_script : MonoBehaviour
 		for (; i < gallery_items.Length; i++)
 		{
 			// Spawns each model spaced by distance along x; the spawned copy is what gets moved.
-			gallery_items[i].pointer = (Transform)UnityEngine.Object.Instantiate(gallery_items[i].model, new Vector3(i * distance, (float)0, (float)0), Quaternion.identity);
+			gallery_items[i].pointer = (Transform)UnityEngine.Object.Instantiate(gallery_items[i].model, new Vector3(i * distance, 0f, 0f), Quaternion.identity);
 		}
 	}
 
@@ -94,27 +94,27 @@ public class gallery_script : MonoBehaviour
 	{
 		GUI.skin.font = null;
 		GUI.color = Color.white;
-		if (GUI.Button(new Rect((float)10, (float)Screen.height - 30, (float)100, (float)30), "Items"))
+		if (GUI.Button(new Rect(10, Screen.height - 30, 100, 30), "Items"))
 		{
 			Application.LoadLevel("gallery");
 		}
 
-		if (GUI.Button(new Rect((float)120, (float)Screen.height - 30, (float)100, (float)30), "Animations"))
+		if (GUI.Button(new Rect(120, Screen.height - 30, 100, 30), "Animations"))
 		{
 			Application.LoadLevel("gallery 2");
 		}
 
-		if (GUI.Button(new Rect((float)230, (float)Screen.height - 30, (float)100, (float)30), "Shells"))
+		if (GUI.Button(new Rect(230, Screen.height - 30, 100, 30), "Shells"))
 		{
 			Application.LoadLevel("gallery 3");
 		}
 
-		if (GUI.Button(new Rect((float)100, (float)0, (float)100, (float)50), "Next"))
+		if (GUI.Button(new Rect(100, 0, 100, 50), "Next"))
 		{
 			current_item++;
 		}
 
-		if (GUI.Button(new Rect((float)0, (float)0, (float)100, (float)50), "Previous"))
+		if (GUI.Button(new Rect(0, 0, 100, 50), "Previous"))
 		{
 			current_item--;
 		}
@@ -123,16 +123,16 @@ public class gallery_script : MonoBehaviour
 		GUI.color = Color.black;
 		// The eight labels drawn around the centre in black form an outline for the white label
 		// drawn last on top.
-		GUI.Label(new Rect((float)(Screen.width / 2 - 205), (float)105, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 205), (float)95, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 195), (float)95, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 205), (float)100, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 195), (float)100, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)95, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)105, (float)400, (float)100), gallery_items[go_to_item].name);
-		GUI.Label(new Rect((float)(Screen.width / 2 - 195), (float)105, (float)400, (float)100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 205, 105, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 205, 95, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 195, 95, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 205, 100, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 195, 100, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 200, 95, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 200, 105, 400, 100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 195, 105, 400, 100), gallery_items[go_to_item].name);
 		GUI.color = Color.white;
-		GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)100, (float)400, (float)100), gallery_items[go_to_item].name);
+		GUI.Label(new Rect(Screen.width / 2 - 200, 100, 400, 100), gallery_items[go_to_item].name);
 	}
 
 	public virtual void Main()
