@@ -251,18 +251,15 @@ public partial class Settings : MonoBehaviour
 		{
 			// Each channel is read, changed and written back on its own because
 			// RenderSettings.ambientLight returns a copy of the struct.
-			float newfogColorR = 163f/255f;
-			Color fogColor = RenderSettings.ambientLight;
-			fogColor.r = newfogColorR;
-			RenderSettings.ambientLight = fogColor;
-			float newfogColorG = 122f/255f;
-			fogColor = RenderSettings.ambientLight;
-			fogColor.g = newfogColorG;
-			RenderSettings.ambientLight = fogColor;
-			float newfogColorB = 71f/255f;
-			fogColor = RenderSettings.ambientLight;
-			fogColor.b = newfogColorB;
-			RenderSettings.ambientLight = fogColor;
+			Color ambientLight = RenderSettings.ambientLight;
+			ambientLight.r = 163f/255f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.g = 122f/255f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.b = 71f/255f;
+			RenderSettings.ambientLight = ambientLight;
 			
 			RenderSettings.fog = false;
 			int landscapeIndex = UnityEngine.Random.Range(0,numSkyboxes);
@@ -273,39 +270,32 @@ public partial class Settings : MonoBehaviour
 		{
 			RenderSettings.fog = true;
 			skyboxName = nightSkybox[UnityEngine.Random.Range(0, nightSkybox.Length)];
-			float newfogColorA = 1;
 			Color fogColor = RenderSettings.fogColor;
-			fogColor.a = newfogColorA;
+			fogColor.a = 1;
 			RenderSettings.fogColor = fogColor;
-			float newfogColorR = 8f/255f;
 			fogColor = RenderSettings.fogColor;
-			fogColor.r = newfogColorR;
+			fogColor.r = 8f/255f;
 			RenderSettings.fogColor = fogColor;
-			float newfogColorG = 8f/255f;
 			fogColor = RenderSettings.fogColor;
-			fogColor.g = newfogColorG;
+			fogColor.g = 8f/255f;
 			RenderSettings.fogColor = fogColor;
-			float newfogColorB = 17f/255f;
 			fogColor = RenderSettings.fogColor;
-			fogColor.b = newfogColorB;
+			fogColor.b = 17f/255f;
 			RenderSettings.fogColor = fogColor;
 
 			// Exponential fog at this small density only thickens over long distances.
 			RenderSettings.fogDensity = 0.00004f;
 			RenderSettings.fogMode = FogMode.Exponential;
 
-			float newfogColorR2 = 78f/255f;
-			Color fogColor2 = RenderSettings.ambientLight;
-			fogColor2.r = newfogColorR2;
-			RenderSettings.ambientLight = fogColor2;
-			float newfogColorG2 = 78f/255f;
-			fogColor2 = RenderSettings.ambientLight;
-			fogColor2.g = newfogColorG2;
-			RenderSettings.ambientLight = fogColor2;
-			float newfogColorB2 = 78f/255f;
-			fogColor2 = RenderSettings.ambientLight;
-			fogColor2.b = newfogColorB2;
-			RenderSettings.ambientLight = fogColor2;
+			Color ambientLight = RenderSettings.ambientLight;
+			ambientLight.r = 78f/255f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.g = 78f/255f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.b = 78f/255f;
+			RenderSettings.ambientLight = ambientLight;
 			
 			lights[2].enabled = true;
 		}
@@ -316,18 +306,15 @@ public partial class Settings : MonoBehaviour
 			skyboxName = daySkybox[UnityEngine.Random.Range(0, daySkybox.Length)];
 			lights[0].enabled = true;
 
-			float newfogColorR = 88f/255f;
-			Color fogColor = RenderSettings.ambientLight;
-			fogColor.r = newfogColorR;
-			RenderSettings.ambientLight = fogColor;
-			float newfogColorG = 88f/255f;
-			fogColor = RenderSettings.ambientLight;
-			fogColor.g = newfogColorG;
-			RenderSettings.ambientLight = fogColor;
-			float newfogColorB = 88f/255f;
-			fogColor = RenderSettings.ambientLight;
-			fogColor.b = newfogColorB;
-			RenderSettings.ambientLight = fogColor;
+			Color ambientLight = RenderSettings.ambientLight;
+			ambientLight.r = 88f/255f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.g = 88f/255f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.b = 88f/255f;
+			RenderSettings.ambientLight = ambientLight;
 		}
 		if(!string.IsNullOrEmpty(skyboxName))
 		{
@@ -627,7 +614,6 @@ public partial class Settings : MonoBehaviour
 	
 	public virtual void ChangePlane(int plane)
 	{
-		string environment = PlayerPrefs.GetString("optionenvironment");	
 		index = plane;
 		if(target != null)
 		{
