@@ -334,40 +334,40 @@ public class PlaneMovement : MonoBehaviour
         }
         highRotLerpMax = 39f;
         lowRotLerpMax = 53f;
-        // Sensitivity bands scale turn rate (num) and stick input (inputModifier). Realistic mode
-        // softens both further.
-        float num = 0f;
+        // Sensitivity bands scale turn rate (turnModifier) and stick input (inputModifier).
+        // Realistic mode softens both further.
+        float turnModifier = 0f;
         if (settings.sensitivity < 0.25f)
         {
-            num = 0.4f;
+            turnModifier = 0.4f;
             inputModifier = 0.7f;
         }
         else if (settings.sensitivity < 0.5f)
         {
-            num = 0.6f;
+            turnModifier = 0.6f;
             inputModifier = 0.8f;
         }
         else if (settings.sensitivity > 0.75f)
         {
-            num = 1.3f;
+            turnModifier = 1.3f;
             inputModifier = 1.1f;
         }
         else if (settings.sensitivity > 0.5f)
         {
-            num = 1f;
+            turnModifier = 1f;
             inputModifier = 1f;
         }
         else
         {
-            num = 0.8f;
+            turnModifier = 0.8f;
             inputModifier = 0.9f;
         }
         if (realistic)
         {
-            num *= 0.75f;
+            turnModifier *= 0.75f;
             inputModifier *= 0.88f;
         }
-        rotationRate *= num;
+        rotationRate *= turnModifier;
         upDownResponsiveness *= inputModifier;
         speed = startingSpeed;
         desiredSpeed = startingSpeed;
@@ -435,10 +435,10 @@ public class PlaneMovement : MonoBehaviour
 
     public virtual float getVerticalAxis()
     {
-        float num = 0f;
+        float vert = 0f;
         if (settings.touchscreen)
         {
-            bool flag = false;
+            bool hitTouch = false;
             int i = 0;
             for (int length = Input.touches.Length; i < length; i++)
             {
@@ -448,166 +448,165 @@ public class PlaneMovement : MonoBehaviour
                 {
                     // Touch height maps to [-1,1], with the screen top giving -1. With several
                     // touches, the last active one wins.
-                    float num2 = (1f - position.y / (float)Screen.height) * 2f - 1f;
-                    flag = true;
-                    num = num2;
+                    float newVert = (1f - position.y / Screen.height) * 2f - 1f;
+                    hitTouch = true;
+                    vert = newVert;
                 }
             }
-            if (!flag)
+            if (!hitTouch)
             {
-                num = 0f;
+                vert = 0f;
             }
         }
         else if (developmentMode)
         {
-            num = Input.GetAxis("Vertical") * 1.2f;
+            vert = Input.GetAxis("Vertical") * 1.2f;
         }
         else if (!settings.accelerometer)
         {
-            num = joystick2.position.y / 2f;
-            num *= 1.2f;
+            vert = joystick2.position.y / 2f;
+            vert *= 1.2f;
             if (settings.joystickReversed)
             {
-                num = 0f - num;
+                vert = -vert;
             }
             if (!joystick2.gameObject.activeSelf)
             {
-                num = 0f;
+                vert = 0f;
             }
         }
         else
         {
-            Vector3 zero = Vector3.zero;
-            zero.x = 0f - Input.acceleration.y;
-            zero.z = Input.acceleration.x;
+            Vector3 tilt = Vector3.zero;
+            tilt.x = -Input.acceleration.y;
+            tilt.z = Input.acceleration.x;
             // The tilt vector is normalised only when its length exceeds 1, so shaking cannot give
             // extra authority.
-            if (zero.sqrMagnitude > 1f)
+            if (tilt.sqrMagnitude > 1f)
             {
-                zero.Normalize();
+                tilt.Normalize();
             }
-            num = 0f - zero.x;
+            vert = -tilt.x;
             // The resting forward tilt of the device is added as an offset before scaling, then
             // the result is clamped to [-1,1].
-            num += startingAccelerometerVerticalRotation;
-            num *= accelerometerVertFactorHigh;
-            num = Mathf.Clamp(num, -1f, 1f);
+            vert += startingAccelerometerVerticalRotation;
+            vert *= accelerometerVertFactorHigh;
+            vert = Mathf.Clamp(vert, -1f, 1f);
         }
-        return num * inputModifier;
+        return vert * inputModifier;
     }
 
     public virtual float getHorizontalAxis()
     {
-        float num = 0f;
+        float horiz = 0f;
         if (settings.touchscreen)
         {
-            bool flag = false;
-            Vector2 vector = default(Vector2);
+            bool hitTouch = false;
+            Vector2 touchPosition = default(Vector2);
             int i = 0;
             for (int length = Input.touches.Length; i < length; i++)
             {
-                vector = Input.touches[i].position;
+                touchPosition = Input.touches[i].position;
                 Touch touch = Input.touches[i];
                 if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary)
                 {
-                    float num2 = vector.x / (float)Screen.width * 2f - 1f;
+                    float newHoriz = touchPosition.x / Screen.width * 2f - 1f;
                     touchScreenTouching = true;
-                    lastTouchVal = num2;
-                    num = num2;
-                    flag = true;
+                    lastTouchVal = newHoriz;
+                    horiz = newHoriz;
+                    hitTouch = true;
                 }
             }
-            if (!flag)
+            if (!hitTouch)
             {
                 touchScreenTouching = false;
                 // With no touch, the last touch steering value is kept so a released finger does
                 // not snap the plane level.
-                num = lastTouchVal;
+                horiz = lastTouchVal;
             }
         }
         else if (developmentMode)
         {
-            num = Input.GetAxis("Horizontal") * 1.5f;
+            horiz = Input.GetAxis("Horizontal") * 1.5f;
         }
         else if (!settings.accelerometer)
         {
-            num = joystick2.position.x * 1.5f;
+            horiz = joystick2.position.x * 1.5f;
             if (!joystick2.gameObject.activeSelf)
             {
-                num = 0f;
+                horiz = 0f;
             }
         }
         else
         {
-            Vector3 zero = Vector3.zero;
-            zero.x = 0f - Input.acceleration.y;
-            zero.z = Input.acceleration.x;
-            if (zero.sqrMagnitude > 1f)
+            Vector3 tilt = Vector3.zero;
+            tilt.x = -Input.acceleration.y;
+            tilt.z = Input.acceleration.x;
+            if (tilt.sqrMagnitude > 1f)
             {
-                zero.Normalize();
+                tilt.Normalize();
             }
-            num = zero.z * accelerometerHorizFactorHigh;
-            num = Mathf.Clamp(num, -1f, 1f);
+            horiz = tilt.z * accelerometerHorizFactorHigh;
+            horiz = Mathf.Clamp(horiz, -1f, 1f);
             // Tilt steering is smoothed toward its target at horizLerp per second.
-            lastHoriz = Mathf.Lerp(lastHoriz, num, Time.fixedDeltaTime * horizLerp);
-            num = lastHoriz;
+            lastHoriz = Mathf.Lerp(lastHoriz, horiz, Time.fixedDeltaTime * horizLerp);
+            horiz = lastHoriz;
         }
-        lastHoriz = num;
-        return num * inputModifier;
+        lastHoriz = horiz;
+        return horiz * inputModifier;
     }
 
     public virtual float getThrottle()
     {
-        float num = 0f;
+        float throttle = 0f;
         if (settings.touchscreen)
         {
             // On touch screens, any touch means full throttle and no touch means idle.
-            num = ((!touchScreenTouching) ? (-1f) : 1f);
+            throttle = ((!touchScreenTouching) ? (-1f) : 1f);
         }
         else if (developmentMode)
         {
-            float num2 = 1f;
             if (Input.GetKey(KeyCode.Space))
             {
-                developmentModeThrottle += num2 * Time.fixedDeltaTime;
+                developmentModeThrottle += Time.fixedDeltaTime;
             }
             if (Input.GetKey(KeyCode.P))
             {
-                developmentModeThrottle += num2 * Time.fixedDeltaTime;
+                developmentModeThrottle += Time.fixedDeltaTime;
             }
             if (Input.GetKey(KeyCode.L))
             {
-                developmentModeThrottle -= num2 * Time.fixedDeltaTime;
+                developmentModeThrottle -= Time.fixedDeltaTime;
             }
             developmentModeThrottle = Mathf.Clamp(developmentModeThrottle, -1f, 1f);
-            num = developmentModeThrottle;
+            throttle = developmentModeThrottle;
         }
         else if (!joystick1.gameObject.activeSelf)
         {
-            num = -1f;
+            throttle = -1f;
         }
         else
         {
-            num = joystick1.position.y;
+            throttle = joystick1.position.y;
         }
         // Before the first throttle, a centred stick counts as idle (-1) rather than half power.
-        if (notYetThrottled && num == 0f)
+        if (notYetThrottled && throttle == 0f)
         {
-            num = -1f;
+            throttle = -1f;
         }
         // The first push above -0.9 after the game starts is reported once to settings.
-        if (notYetThrottled && settings.gameStarted && !(num <= -0.9f))
+        if (notYetThrottled && settings.gameStarted && !(throttle <= -0.9f))
         {
             notYetThrottled = false;
             settings.firstThrottle();
         }
-        else if (num < -0.99f)
+        else if (throttle < -0.99f)
         {
-            num = -1f;
+            throttle = -1f;
         }
         // Fuel use runs from 70% of fuelRate at idle to 100% at full throttle.
-        gasThrottleRate = Mathf.Lerp(0.7f * fuelRate, 1f * fuelRate, (num + 1f) * 0.5f);
-        return num;
+        gasThrottleRate = Mathf.Lerp(0.7f * fuelRate, 1f * fuelRate, (throttle + 1f) * 0.5f);
+        return throttle;
     }
 
     public virtual void fadeIn()
@@ -670,87 +669,87 @@ public class PlaneMovement : MonoBehaviour
                 desiredSpeed = babySlowSpeed;
             }
         }
-        float num = -1f;
+        float groundFactor = -1f;
         rotationx = transform.eulerAngles.x;
         rotationy = transform.eulerAngles.y;
         rotationz = transform.eulerAngles.z;
         positionx = transform.position.x;
         positiony = transform.position.y;
         positionz = transform.position.z;
-        float y = positiony;
-        float num2 = transform.localEulerAngles.x;
+        float startY = positiony;
+        float pitch = transform.localEulerAngles.x;
         // Euler x is mapped to (-180, 180] so that nose up comes out negative and nose down
         // positive.
-        while (num2 >= 180f)
+        while (pitch >= 180f)
         {
-            num2 -= 360f;
+            pitch -= 360f;
         }
-        while (num2 < -180f)
+        while (pitch < -180f)
         {
-            num2 += 360f;
+            pitch += 360f;
         }
         if (speed >= minimumAirspeed || gliding)
         {
-            float num3 = getVerticalAxis() * Time.fixedDeltaTime * upDownResponsiveness;
+            float pitchInput = getVerticalAxis() * Time.fixedDeltaTime * upDownResponsiveness;
             if (!grounded || speed >= takeoffspeed)
             {
-                float num4 = 0f;
-                if ((speed >= takeoffspeed || !(num3 < 0f)) && !grounded)
+                float pitchChange = 0f;
+                if ((speed >= takeoffspeed || !(pitchInput < 0f)) && !grounded)
                 {
-                    num4 = num3;
+                    pitchChange = pitchInput;
                 }
                 else
                 {
-                    if (grounded && num3 > 0f)
+                    if (grounded && pitchInput > 0f)
                     {
-                        num3 = 0f;
+                        pitchInput = 0f;
                     }
                     // Between minimumAirspeed and takeoffspeed, pitch authority ramps from a third
                     // up to full. On the ground, nose-down input is zeroed so the plane cannot
                     // push into the runway.
-                    num4 = Mathf.Lerp(num3 / 3f, num3, (speed - minimumAirspeedFactor) / (takeoffspeed - minimumAirspeedFactor));
+                    pitchChange = Mathf.Lerp(pitchInput / 3f, pitchInput, (speed - minimumAirspeedFactor) / (takeoffspeed - minimumAirspeedFactor));
                 }
-                if (!grounded || !(num3 > 0f))
+                if (!grounded || !(pitchInput > 0f))
                 {
                     // Within 300 units below maxY, nose-up authority fades linearly to zero. For
-                    // example, at maxY - 150, num5 = 150, which becomes 150 after inversion, so
-                    // the pitch is scaled by 0.5.
-                    float num5 = positiony - (float)(maxY - 300);
+                    // example, at maxY - 150, ceilingDepth = 150, which becomes 150 after
+                    // inversion, so the pitch is scaled by 0.5.
+                    float ceilingDepth = positiony - (maxY - 300);
                     if (gliding && !grounded)
                     {
                         // A glider in the air always has its pull-up halved (210 becomes 90/300 =
                         // 0.3 of the input) so it cannot climb back freely.
-                        num5 = 210f;
+                        ceilingDepth = 210f;
                     }
-                    if (num5 > 0f && num3 < 0f)
+                    if (ceilingDepth > 0f && pitchInput < 0f)
                     {
-                        num5 = Mathf.Clamp(num5, 0f, 300f);
-                        num5 = 300f - num5;
-                        num4 = Mathf.Lerp(0f, num3, num5 / 300f);
+                        ceilingDepth = Mathf.Clamp(ceilingDepth, 0f, 300f);
+                        ceilingDepth = 300f - ceilingDepth;
+                        pitchChange = Mathf.Lerp(0f, pitchInput, ceilingDepth / 300f);
                     }
                     if (gliding && !grounded)
                     {
                         // At low glide speed the nose is pushed down by up to 2.3 per step. The
                         // push fades out as speed reaches about 54% of maxSpeed (1 / 1.85).
-                        num4 = Mathf.Lerp(num4 + 2.3f, num4, speed / maxSpeed * 1.85f);
+                        pitchChange = Mathf.Lerp(pitchChange + 2.3f, pitchChange, speed / maxSpeed * 1.85f);
                     }
                     // Pitch input fades to zero as the signed pitch approaches lowRotLerpMax (53)
                     // nose down or highRotLerpMax (39) nose up. This acts as a soft pitch limit.
-                    num4 = ((!(num2 < 0f)) ? Mathf.Lerp(num4, 0f, num2 / lowRotLerpMax) : Mathf.Lerp(num4, 0f, (0f - num2) / highRotLerpMax));
+                    pitchChange = ((!(pitch < 0f)) ? Mathf.Lerp(pitchChange, 0f, pitch / lowRotLerpMax) : Mathf.Lerp(pitchChange, 0f, -pitch / highRotLerpMax));
                     if (vtol)
                     {
                         RaycastHit hitInfo = default(RaycastHit);
-                        num = 1f;
-                        if (Physics.Raycast(transform.position + new Vector3(0f, 3f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 100f) && (bool)hitInfo.collider && !(hitInfo.distance <= 0f) && !(hitInfo.distance >= 60f))
+                        groundFactor = 1f;
+                        if (Physics.Raycast(transform.position + new Vector3(0f, 3f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 100f) && hitInfo.collider && !(hitInfo.distance <= 0f) && !(hitInfo.distance >= 60f))
                         {
-                            num = hitInfo.distance / 60f;
+                            groundFactor = hitInfo.distance / 60f;
                             // Near the ground (ray hit under 60 units) a VTOL's pitch input is
                             // damped: nose down to 25-100% and nose up to 50-100%, scaled by
                             // height / 60.
-                            num4 = ((!(num4 < 0f)) ? (num4 * Mathf.Lerp(0.25f, 1f, num)) : (num4 * Mathf.Lerp(0.5f, 1f, num)));
+                            pitchChange = ((!(pitchChange < 0f)) ? (pitchChange * Mathf.Lerp(0.25f, 1f, groundFactor)) : (pitchChange * Mathf.Lerp(0.5f, 1f, groundFactor)));
                         }
                     }
-                    RotatePlane(num4, 0f, 0f);
+                    RotatePlane(pitchChange, 0f, 0f);
                 }
             }
             // Hard pitch limits applied after the soft limit: the nose is held to at most 60
@@ -768,15 +767,15 @@ public class PlaneMovement : MonoBehaviour
                 transform.eulerAngles = angles;
             }
         }
-        float num6 = maxRotation;
-        float num7 = rotateBackRotation;
+        float bankLimit = maxRotation;
+        float rotateBack = rotateBackRotation;
         if (easyFakeGrounded || grounded)
         {
-            num6 = 20f;
+            bankLimit = 20f;
         }
         // By default yaw follows the current bank (rightleftsoft), so a banked plane turns. On the
         // ground this is replaced by direct stick steering.
-        float num8 = Time.fixedDeltaTime * rotationRate * rightleftsoft;
+        float yaw = Time.fixedDeltaTime * rotationRate * rightleftsoft;
         float horizontalAxis = getHorizontalAxis();
         if (grounded)
         {
@@ -796,16 +795,16 @@ public class PlaneMovement : MonoBehaviour
                 else
                 {
                     startOfPlay = false;
-                    num8 = Time.fixedDeltaTime * rotationRate * horizontalAxis * 0.2f;
+                    yaw = Time.fixedDeltaTime * rotationRate * horizontalAxis * 0.2f;
                     if (rotateNormalOnGround)
                     {
-                        num8 *= 0.2f;
+                        yaw *= 0.2f;
                     }
                     else if (speed < 500f)
                     {
                         // Below speed 500 ground steering is boosted up to 2x, so a stopped or
                         // slow plane can still turn on the spot.
-                        num8 *= Mathf.Lerp(2f, 1f, speed / 500f);
+                        yaw *= Mathf.Lerp(2f, 1f, speed / 500f);
                     }
                 }
             }
@@ -826,43 +825,43 @@ public class PlaneMovement : MonoBehaviour
             lastHoriz = vtolOutOfGasRotation / 12f;
             horizontalAxis = lastHoriz;
         }
-        RotatePlaneAroundWorld(0f, num8, 0f);
-        bool flag = false;
-        float num9 = default(float);
-        // Bank input is accepted only when it moves the roll back inside num6 degrees or the plane
-        // is already inside. On the ground it is never accepted.
-        if (rotationz > num6 && rotationz < 180f)
+        RotatePlaneAroundWorld(0f, yaw, 0f);
+        bool bankAccepted = false;
+        float bankFraction;
+        // Bank input is accepted only when it moves the roll back inside bankLimit degrees or the
+        // plane is already inside. On the ground it is never accepted.
+        if (rotationz > bankLimit && rotationz < 180f)
         {
             if (horizontalAxis > 0f)
             {
-                flag = true;
+                bankAccepted = true;
             }
         }
-        else if (rotationz < 360f - num6 && rotationz > 180f)
+        else if (rotationz < 360f - bankLimit && rotationz > 180f)
         {
             if (horizontalAxis < 0f)
             {
-                flag = true;
+                bankAccepted = true;
             }
         }
         else
         {
-            flag = true;
+            bankAccepted = true;
         }
-        // num9 is the roll as a fraction of the bank limit. For example, roll 14 with a limit of
-        // 70 gives 0.2.
-        num9 = ((!(rotationz > 180f)) ? (rotationz / num6) : ((360f - rotationz) / num6));
+        // bankFraction is the roll as a fraction of the bank limit. For example, roll 14 with a
+        // limit of 70 gives 0.2.
+        bankFraction = ((!(rotationz > 180f)) ? (rotationz / bankLimit) : ((360f - rotationz) / bankLimit));
         if (grounded)
         {
-            flag = false;
+            bankAccepted = false;
         }
         if (realistic)
         {
-            if (rotationz < num7)
+            if (rotationz < rotateBack)
             {
                 RotatePlane(0f, 0f, rightleftsoftabs * Time.fixedDeltaTime * -100f * dampening);
             }
-            if (rotationz > 360f - num7)
+            if (rotationz > 360f - rotateBack)
             {
                 RotatePlane(0f, 0f, rightleftsoftabs * Time.fixedDeltaTime * 100f * dampening);
             }
@@ -870,29 +869,27 @@ public class PlaneMovement : MonoBehaviour
             {
                 // In realistic mode bank authority shrinks as roll builds, but only once the roll
                 // is past 70% of the limit.
-                float num10 = 1f - rightleftsoftabs / realisticSoftModifier;
-                if (num9 < 0.7f)
+                float bankAuthority = 1f - rightleftsoftabs / realisticSoftModifier;
+                if (bankFraction < 0.7f)
                 {
-                    num10 = 1f;
+                    bankAuthority = 1f;
                 }
-                float num11 = 1f;
-                float x = Time.fixedDeltaTime * bankRate * num11 * horizontalAxis * -1f * num10;
-                RotatePlane(0f, 0f, x);
-                if (transform.eulerAngles.z < 180f && transform.eulerAngles.z > num6)
+                RotatePlane(0f, 0f, Time.fixedDeltaTime * bankRate * horizontalAxis * -1f * bankAuthority);
+                if (transform.eulerAngles.z < 180f && transform.eulerAngles.z > bankLimit)
                 {
                     Vector3 angles = transform.eulerAngles;
-                    angles.z = num6;
+                    angles.z = bankLimit;
                     transform.eulerAngles = angles;
                 }
-                else if (transform.eulerAngles.z > 180f && transform.eulerAngles.z < 360f - num6)
+                else if (transform.eulerAngles.z > 180f && transform.eulerAngles.z < 360f - bankLimit)
                 {
                     Vector3 angles = transform.eulerAngles;
-                    angles.z = 360f - num6;
+                    angles.z = 360f - bankLimit;
                     transform.eulerAngles = angles;
                 }
             }
         }
-        if (!realistic && flag)
+        if (!realistic && bankAccepted)
         {
             RotatePlane(0f, 0f, Time.fixedDeltaTime * bankRate * (1f - rightleftsoftabs) * horizontalAxis * -1f);
         }
@@ -947,31 +944,31 @@ public class PlaneMovement : MonoBehaviour
         updownsoftabs = Mathf.Abs(updownsoft);
         if (!realistic)
         {
-            if (rotationz < num7)
+            if (rotationz < rotateBack)
             {
                 RotatePlane(0f, 0f, rightleftsoftabs * Time.fixedDeltaTime * -100f * dampening);
             }
-            if (rotationz > 360f - num7)
+            if (rotationz > 360f - rotateBack)
             {
                 RotatePlane(0f, 0f, rightleftsoftabs * Time.fixedDeltaTime * 100f * dampening);
             }
         }
-        float num12 = dampening;
+        float noseDownDampening = dampening;
         // In Baby mode, the last 50 units under maxY raise the nose-down restoring rate toward 10x
         // dampening, which pushes the plane back down.
-        if (Locks.level == Level.Baby && positiony > (float)maxY - 50f)
+        if (Locks.level == Level.Baby && positiony > maxY - 50f)
         {
-            float num13 = positiony + 50f - (float)maxY;
-            num13 = Mathf.Clamp(num13, num13, num13 + 300f);
-            num12 = Mathf.Lerp(dampening, dampening * 10f, num13 / 300f);
+            float aboveLimit = positiony + 50f - maxY;
+            aboveLimit = Mathf.Clamp(aboveLimit, aboveLimit, aboveLimit + 300f);
+            noseDownDampening = Mathf.Lerp(dampening, dampening * 10f, aboveLimit / 300f);
         }
-        if (rotationx < num7)
+        if (rotationx < rotateBack)
         {
             RotatePlane(updownsoftabs * Time.fixedDeltaTime * -50f * dampening, 0f, 0f);
         }
-        if (rotationx > 360f - num7)
+        if (rotationx > 360f - rotateBack)
         {
-            RotatePlane(updownsoftabs * Time.fixedDeltaTime * 30f * num12, 0f, 0f);
+            RotatePlane(updownsoftabs * Time.fixedDeltaTime * 30f * noseDownDampening, 0f, 0f);
         }
         // Below vtolTransMax a VTOL rises or sinks directly according to pitch instead of flying
         // forward. Forward motion blends in linearly between vtolHoverMax and vtolTransMax.
@@ -979,35 +976,35 @@ public class PlaneMovement : MonoBehaviour
         {
             if (speed >= minimumAirspeed)
             {
-                float num14 = 0f - transform.localEulerAngles.x;
-                while (num14 > 180f)
+                float climb = -transform.localEulerAngles.x;
+                while (climb > 180f)
                 {
-                    num14 -= 360f;
+                    climb -= 360f;
                 }
-                while (num14 < -180f)
+                while (climb < -180f)
                 {
-                    num14 += 360f;
+                    climb += 360f;
                 }
-                num14 *= Time.fixedDeltaTime;
-                num14 *= vtolResponsiveness;
+                climb *= Time.fixedDeltaTime;
+                climb *= vtolResponsiveness;
                 // The ground-distance factor is reused from the pitch step when it already ran in
                 // this frame. -1 means it was not computed.
-                if (num == -1f)
+                if (groundFactor == -1f)
                 {
-                    num = 1f;
-                    RaycastHit hitInfo2 = default(RaycastHit);
-                    if (Physics.Raycast(transform.position + new Vector3(0f, 3f, 0f), new Vector3(0f, -1f, 0f), out hitInfo2, 100f) && (bool)hitInfo2.collider && !(hitInfo2.distance <= 0f) && !(hitInfo2.distance >= 60f))
+                    groundFactor = 1f;
+                    RaycastHit hitInfo = default(RaycastHit);
+                    if (Physics.Raycast(transform.position + new Vector3(0f, 3f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 100f) && hitInfo.collider && !(hitInfo.distance <= 0f) && !(hitInfo.distance >= 60f))
                     {
-                        num = hitInfo2.distance / 60f;
+                        groundFactor = hitInfo.distance / 60f;
                     }
                 }
-                num14 = ((!(num14 > 0f)) ? (num14 * Mathf.Lerp(0.05f, 1f, num)) : (num14 * Mathf.Lerp(0.8f, 1f, num)));
-                float num15 = speed * 0.001f;
+                climb = ((!(climb > 0f)) ? (climb * Mathf.Lerp(0.05f, 1f, groundFactor)) : (climb * Mathf.Lerp(0.8f, 1f, groundFactor)));
+                float speedFactor = speed * 0.001f;
                 // The climb rate is scaled by speed / 1000, but never below 1.
-                num14 *= Mathf.Clamp(num15, 1f, num15);
+                climb *= Mathf.Clamp(speedFactor, 1f, speedFactor);
                 if (speed > vtolHoverMax)
                 {
-                    num14 = Mathf.Lerp(num14, 0f, (speed - vtolHoverMax) / (vtolTransMax - vtolHoverMax));
+                    climb = Mathf.Lerp(climb, 0f, (speed - vtolHoverMax) / (vtolTransMax - vtolHoverMax));
                 }
                 if (gliding)
                 {
@@ -1020,36 +1017,36 @@ public class PlaneMovement : MonoBehaviour
                 }
                 else
                 {
-                    transform.Translate(0f, num14, 0f, Space.World);
+                    transform.Translate(0f, climb, 0f, Space.World);
                 }
                 if (speed > vtolHoverMax)
                 {
-                    float num16 = Mathf.Lerp(0f, speed / 20f * Time.fixedDeltaTime, (speed - vtolHoverMax) / (vtolTransMax - vtolHoverMax));
+                    float forward = Mathf.Lerp(0f, speed / 20f * Time.fixedDeltaTime, (speed - vtolHoverMax) / (vtolTransMax - vtolHoverMax));
                     if (blimp)
                     {
-                        num16 = speed / 20f * Time.fixedDeltaTime;
+                        forward = speed / 20f * Time.fixedDeltaTime;
                     }
-                    transform.Translate(0f, 0f, num16);
+                    transform.Translate(0f, 0f, forward);
                 }
             }
         }
         else if (speed >= takeoffspeed || gliding)
         {
             transform.Translate(0f, 0f, speed / 20f * Time.fixedDeltaTime);
-            // Pitch turns into a speed bonus: nose down (positive num2) adds speed and nose up
+            // Pitch turns into a speed bonus: nose down (positive pitch) adds speed and nose up
             // removes it. easyModeHoverHack is 0 when easy mode has ground under the plane, which
             // turns this effect off.
-            float num17 = easyModeHoverHack * num2 * Time.fixedDeltaTime * altitudeGainSpeedModifier;
-            speedModifier += num17;
+            float speedBonusChange = easyModeHoverHack * pitch * Time.fixedDeltaTime * altitudeGainSpeedModifier;
+            speedModifier += speedBonusChange;
             // While gliding, a nose-up change wipes out any stored positive bonus, so a glider
             // cannot trade a dive for a climb.
-            if (gliding && num17 < 0f && speedModifier > 0f)
+            if (gliding && speedBonusChange < 0f && speedModifier > 0f)
             {
                 speedModifier = 0f;
             }
             // The bonus is held between -25% of speedModifierMax and speedModifierMax, i.e. -750
             // to 3000 with the defaults.
-            speedModifier = Mathf.Clamp(speedModifier, (0f - speedModifierMax) * 0.25f, speedModifierMax);
+            speedModifier = Mathf.Clamp(speedModifier, -speedModifierMax * 0.25f, speedModifierMax);
             if (speedModifier > 0f)
             {
                 // The bonus bleeds back toward zero at altitudeModifierBaseline per second. Min()
@@ -1080,40 +1077,40 @@ public class PlaneMovement : MonoBehaviour
             {
                 transform.Translate(0f, 0f, speed / 20f * Time.fixedDeltaTime);
                 Vector3 position = transform.position;
-                position.y = y;
+                position.y = startY;
                 transform.position = position;
             }
         }
         Vector3 direction = new Vector3(0f, -1f, 0f);
-        RaycastHit hitInfo3;
+        RaycastHit groundHit;
         try
         {
-            float num18 = groundHitDist + 0.05f;
+            float probeLength = groundHitDist + 0.05f;
             // When slow inside an airport zone, the ground probe reaches 2 units further so that
             // taxiing stays grounded over bumps.
             if (speed < minimumAirspeed && inRunwayZone)
             {
-                num18 += 2f;
+                probeLength += 2f;
             }
             // This short downward probe lands on carriers and any non-runway ground except water.
             // Runway hits are ignored here and are handled by the masked runway ray below.
-            if (Physics.Raycast(transform.position, direction, out hitInfo3, num18) && (bool)hitInfo3.collider && !hitInfo3.collider.CompareTag("runway"))
+            if (Physics.Raycast(transform.position, direction, out groundHit, probeLength) && groundHit.collider && !groundHit.collider.CompareTag("runway"))
             {
-                print(hitInfo3.distance);
-                if (hitInfo3.collider.CompareTag("carrier"))
+                print(groundHit.distance);
+                if (groundHit.collider.CompareTag("carrier"))
                 {
                     settings.carrierLanding = true;
-                    Land(hitInfo3.point.y, true);
+                    Land(groundHit.point.y, true);
                 }
-                else if (!hitInfo3.collider.CompareTag("water"))
+                else if (!groundHit.collider.CompareTag("water"))
                 {
-                    Land(hitInfo3.point.y, false);
+                    Land(groundHit.point.y, false);
                 }
             }
-            else if (Physics.Raycast(transform.position + new Vector3(0f, 100f, 0f), new Vector3(0f, -1f, 0f), out hitInfo3, 170f, runwayMask) && (bool)hitInfo3.collider && ((!vtol && speed < minimumAirspeed) || (vtol && !gliding && speed < 0.2f) || hitInfo3.point.y + groundHitDist + 0.05f > transform.position.y))
+            else if (Physics.Raycast(transform.position + new Vector3(0f, 100f, 0f), new Vector3(0f, -1f, 0f), out groundHit, 170f, runwayMask) && groundHit.collider && ((!vtol && speed < minimumAirspeed) || (vtol && !gliding && speed < 0.2f) || groundHit.point.y + groundHitDist + 0.05f > transform.position.y))
             {
                 settings.carrierLanding = false;
-                Land(hitInfo3.point.y, true);
+                Land(groundHit.point.y, true);
             }
             else
             {
@@ -1128,58 +1125,58 @@ public class PlaneMovement : MonoBehaviour
         // Throttle in [-1,1] is mapped to a target speed in [0, maxSpeed]. For example, a throttle
         // of 0 with maxSpeed 6000 gives 3000.
         float throttle = getThrottle();
-        float num19 = (throttle + 1f) / 2f * maxSpeed;
+        float targetSpeed = (throttle + 1f) / 2f * maxSpeed;
         if (gliding)
         {
             if (grounded)
             {
-                num19 = 0f;
+                targetSpeed = 0f;
             }
             else if (!vtol)
             {
                 // A gliding plane aims for 99.7% of its current speed each step (a VTOL aims for
                 // 99%), so it decays geometrically instead of following the stick.
-                num19 = speed * 0.997f;
+                targetSpeed = speed * 0.997f;
             }
             else
             {
-                num19 = speed * 0.99f;
+                targetSpeed = speed * 0.99f;
             }
         }
-        else if (!grounded && num19 < minimumAirspeed)
+        else if (!grounded && targetSpeed < minimumAirspeed)
         {
-            num19 = minimumAirspeed;
+            targetSpeed = minimumAirspeed;
         }
         if (!gliding)
         {
-            desiredSpeed = num19;
+            desiredSpeed = targetSpeed;
         }
         if (!grounded)
         {
             // While gliding, a positive altitude bonus counts at only 20%, so a glide loses energy
             // overall. A negative bonus counts in full.
-            num19 = ((!gliding) ? (num19 + speedModifier) : ((!(speedModifier > 0f)) ? (num19 + speedModifier) : (num19 + speedModifier * 0.2f)));
+            targetSpeed = ((!gliding) ? (targetSpeed + speedModifier) : ((!(speedModifier > 0f)) ? (targetSpeed + speedModifier) : (targetSpeed + speedModifier * 0.2f)));
         }
-        if (speed != num19)
+        if (speed != targetSpeed)
         {
-            float num21 = throttleRate * Time.fixedDeltaTime;
-            if (!(speed < num19))
+            float speedStep = throttleRate * Time.fixedDeltaTime;
+            if (!(speed < targetSpeed))
             {
                 if (!grounded)
                 {
-                    speed -= num21 * decelerationFactor;
+                    speed -= speedStep * decelerationFactor;
                 }
                 else
                 {
                     // Ground braking uses the fixed static decelRate rather than throttleRate *
                     // decelerationFactor. At 600/s and 50 Hz that takes 12 speed units off per
                     // step.
-                    num21 = decelRate * Time.fixedDeltaTime;
-                    speed -= num21;
+                    speedStep = decelRate * Time.fixedDeltaTime;
+                    speed -= speedStep;
                 }
-                if (speed < num19)
+                if (speed < targetSpeed)
                 {
-                    speed = num19;
+                    speed = targetSpeed;
                 }
             }
             else
@@ -1187,35 +1184,35 @@ public class PlaneMovement : MonoBehaviour
                 // On the ground with less than half throttle the plane gains speed at 20% of
                 // throttleRate, and on a runway at 35%. This keeps taxiing slow until the stick is
                 // pushed well forward.
-                speed = ((!grounded || !(throttle < 0.5f)) ? ((!onRunway) ? (speed + num21) : (speed + num21 * 0.35f)) : (speed + num21 * 0.2f));
-                if (speed > num19)
+                speed = ((!grounded || !(throttle < 0.5f)) ? ((!onRunway) ? (speed + speedStep) : (speed + speedStep * 0.35f)) : (speed + speedStep * 0.2f));
+                if (speed > targetSpeed)
                 {
-                    speed = num19;
+                    speed = targetSpeed;
                 }
             }
         }
-        float num22 = minimumAirspeed;
+        float minSpeed = minimumAirspeed;
         if (grounded || vtol)
         {
-            num22 = 0f;
+            minSpeed = 0f;
         }
         if (gliding)
         {
-            num22 *= 0.3f;
+            minSpeed *= 0.3f;
         }
         if (vtol && gliding && !grounded)
         {
-            num22 = minimumAirspeed * 3f;
+            minSpeed = minimumAirspeed * 3f;
         }
         // The upper clamp includes speedModifier, so a dive can carry speed past maxSpeed by up to
         // speedModifierMax (3000). The lower bound is 0 on the ground and for VTOL, 30% of
         // minimumAirspeed while gliding, and 3x minimumAirspeed for a gliding VTOL in the air.
-        speed = Mathf.Clamp(speed, num22, maxSpeed + speedModifier);
+        speed = Mathf.Clamp(speed, minSpeed, maxSpeed + speedModifier);
         if (leftExhaust != null)
         {
-            float num23 = desiredSpeed / maxSpeed * maxExhaustForce;
+            float exhaustForce = desiredSpeed / maxSpeed * maxExhaustForce;
             Vector3 force = leftExhaust.force;
-            force.z = num23;
+            force.z = exhaustForce;
             leftExhaust.force = force;
             if (engineOff)
             {
@@ -1228,10 +1225,10 @@ public class PlaneMovement : MonoBehaviour
         }
         if (rightExhaust != null)
         {
-            float num24 = desiredSpeed / maxSpeed * maxExhaustForce;
-            Vector3 force2 = rightExhaust.force;
-            force2.z = num24;
-            rightExhaust.force = force2;
+            float exhaustForce = desiredSpeed / maxSpeed * maxExhaustForce;
+            Vector3 force = rightExhaust.force;
+            force.z = exhaustForce;
+            rightExhaust.force = force;
             if (engineOff)
             {
                 rightExhaust.particleEmitter.emit = false;
@@ -1243,26 +1240,26 @@ public class PlaneMovement : MonoBehaviour
         }
         if (settings.soundOn)
         {
-            float num25 = (speed * 0.35f + desiredSpeed * 0.15f + speedModifier * 0.08f) / maxSpeed;
+            float soundSpeed = (speed * 0.35f + desiredSpeed * 0.15f + speedModifier * 0.08f) / maxSpeed;
             if (smallProp)
             {
-                audioSource.pitch = ((!grounded) ? Mathf.Lerp(0.8f, 2.2f, num25) : Mathf.Lerp(0.75f, 2.2f, num25));
+                audioSource.pitch = ((!grounded) ? Mathf.Lerp(0.8f, 2.2f, soundSpeed) : Mathf.Lerp(0.75f, 2.2f, soundSpeed));
             }
             else if (largeProp)
             {
-                audioSource.pitch = Mathf.Lerp(0.9f, 1.3f, num25);
+                audioSource.pitch = Mathf.Lerp(0.9f, 1.3f, soundSpeed);
             }
             else if (smallJet)
             {
-                audioSource.pitch = Mathf.Lerp(0.8f, 1.8f, num25);
+                audioSource.pitch = Mathf.Lerp(0.8f, 1.8f, soundSpeed);
             }
             else if (largeJet)
             {
-                audioSource.pitch = Mathf.Lerp(0.9f, 1.3f, num25);
+                audioSource.pitch = Mathf.Lerp(0.9f, 1.3f, soundSpeed);
             }
             else if (heli)
             {
-                audioSource.pitch = Mathf.Lerp(0.85f, 1.5f, num25);
+                audioSource.pitch = Mathf.Lerp(0.85f, 1.5f, soundSpeed);
             }
             // After fuel runs out, the engine sound winds down. Once it reaches zero, or at once
             // for a VTOL, the plane enters Gliding.
@@ -1319,36 +1316,36 @@ public class PlaneMovement : MonoBehaviour
                 }
             }
         }
-        RaycastHit hitInfo4;
+        RaycastHit lowestHit;
         // Outside easy mode, anything on the lowest layer within 150 units under the plane counts
         // as a crash.
-        if (!settings.easyMode && Physics.Raycast(transform.position + new Vector3(0f, 150f, 0f), new Vector3(0f, -1f, 0f), out hitInfo4, 150f, lowestMask) && (bool)hitInfo4.collider)
+        if (!settings.easyMode && Physics.Raycast(transform.position + new Vector3(0f, 150f, 0f), new Vector3(0f, -1f, 0f), out lowestHit, 150f, lowestMask) && lowestHit.collider)
         {
-            crashPlane(hitInfo4.point);
+            crashPlane(lowestHit.point);
         }
         easyFakeGrounded = false;
         easyModeHoverHack = 1f;
-        RaycastHit hitInfo5;
+        RaycastHit terrainHit;
         // Easy mode keeps the plane above the terrain. Inside tunnels the probe starts only 1 unit
         // up so the tunnel roof is not hit.
-        if (settings.easyMode && Physics.Raycast(transform.position + new Vector3(0f, inTunnel ? 1 : 100, 0f), new Vector3(0f, -1f, 0f), out hitInfo5, 135f))
+        if (settings.easyMode && Physics.Raycast(transform.position + new Vector3(0f, inTunnel ? 1 : 100, 0f), new Vector3(0f, -1f, 0f), out terrainHit, 135f))
         {
             easyModeHoverHack = 0f;
-            if ((bool)hitInfo5.collider && hitInfo5.collider.CompareTag("water"))
+            if (terrainHit.collider && terrainHit.collider.CompareTag("water"))
             {
                 // Over water, below 27.5 units up, the nose is lifted and the descent of this step
                 // is partly undone. This lets the plane skim the water instead of crashing.
-                float num26 = (transform.position.y - hitInfo5.point.y - 2.5f) / 25f;
-                if (num26 < 1f)
+                float waterClearance = (transform.position.y - terrainHit.point.y - 2.5f) / 25f;
+                if (waterClearance < 1f)
                 {
                     if (transform.rotation.eulerAngles.x > 0f && transform.rotation.eulerAngles.x < 180f)
                     {
-                        RotatePlane(Mathf.Lerp((0f - transform.rotation.eulerAngles.x) * 0.225f, 0f, num26), 0f, 0f);
+                        RotatePlane(Mathf.Lerp(-transform.rotation.eulerAngles.x * 0.225f, 0f, waterClearance), 0f, 0f);
                     }
-                    if (y > transform.position.y && num26 < 0.1f)
+                    if (startY > transform.position.y && waterClearance < 0.1f)
                     {
                         Vector3 position = transform.position;
-                        position.y = Mathf.Lerp(y, transform.position.y, num26 * 2f);
+                        position.y = Mathf.Lerp(startY, transform.position.y, waterClearance * 2f);
                         transform.position = position;
                     }
                 }
@@ -1357,32 +1354,31 @@ public class PlaneMovement : MonoBehaviour
             {
                 // The minimum hover height grows from ground contact to 12 units as speed rises
                 // past minimumAirspeed, reaching full height at 30% of maxSpeed above it.
-                float num27 = Mathf.Lerp(groundHitDist - 0.1f, 12f, (speed - minimumAirspeed) / (maxSpeed * 0.3f));
-                float num28 = (transform.position.y - hitInfo5.point.y) / num27;
-                float num29 = num28;
-                if (num29 < 1f)
+                float hoverHeight = Mathf.Lerp(groundHitDist - 0.1f, 12f, (speed - minimumAirspeed) / (maxSpeed * 0.3f));
+                float heightRatio = (transform.position.y - terrainHit.point.y) / hoverHeight;
+                if (heightRatio < 1f)
                 {
                     if (transform.rotation.eulerAngles.x > 0f && transform.rotation.eulerAngles.x < 180f)
                     {
-                        RotatePlane(Mathf.Lerp((0f - transform.rotation.eulerAngles.x) * 0.5f, 0f, num29), 0f, 0f);
+                        RotatePlane(Mathf.Lerp(-transform.rotation.eulerAngles.x * 0.5f, 0f, heightRatio), 0f, 0f);
                     }
-                    if (y > transform.position.y && num28 < 0.1f)
+                    if (startY > transform.position.y && heightRatio < 0.1f)
                     {
                         Vector3 position = transform.position;
-                        position.y = Mathf.Lerp(y, transform.position.y, num28 * 2f);
+                        position.y = Mathf.Lerp(startY, transform.position.y, heightRatio * 2f);
                         transform.position = position;
                     }
-                    float num30 = hitInfo5.point.y + num27;
-                    if (transform.position.y < num30)
+                    float hoverY = terrainHit.point.y + hoverHeight;
+                    if (transform.position.y < hoverY)
                     {
                         // A correction of more than 5 units asks the camera to snap rather than
                         // follow smoothly.
-                        if (num30 - 5f > transform.position.y)
+                        if (hoverY - 5f > transform.position.y)
                         {
                             updateCameraImmediately = true;
                         }
                         Vector3 position = transform.position;
-                        position.y = num30;
+                        position.y = hoverY;
                         transform.position = position;
                     }
                 }
@@ -1391,8 +1387,8 @@ public class PlaneMovement : MonoBehaviour
             {
                 // Below minimumAirspeed easy mode fakes ground contact. Pitch is levelled and the
                 // plane sits at ground height, which limits the bank to 20.
-                float num31 = hitInfo5.point.y + groundHitDist - 0.1f;
-                if (num31 > transform.position.y)
+                float groundY = terrainHit.point.y + groundHitDist - 0.1f;
+                if (groundY > transform.position.y)
                 {
                     easyFakeGrounded = true;
                     if (transform.rotation.eulerAngles.x > 0f && transform.rotation.eulerAngles.x < 180f)
@@ -1403,12 +1399,12 @@ public class PlaneMovement : MonoBehaviour
                         rotation.eulerAngles = rotationAngles;
                         transform.rotation = rotation;
                     }
-                    if (num31 - 5f > transform.position.y)
+                    if (groundY - 5f > transform.position.y)
                     {
                         updateCameraImmediately = true;
                     }
                     Vector3 position = transform.position;
-                    position.y = num31;
+                    position.y = groundY;
                     transform.position = position;
                 }
             }
@@ -1417,7 +1413,7 @@ public class PlaneMovement : MonoBehaviour
         {
             // The slow prop model is shown below minimumAirspeed and the fast one at or above it.
             // Each is toggled only when its state changes.
-            if ((bool)propSlow && !(speed >= minimumAirspeed))
+            if (propSlow && !(speed >= minimumAirspeed))
             {
                 if (!propSlow.gameObject.activeInHierarchy)
                 {
@@ -1431,7 +1427,7 @@ public class PlaneMovement : MonoBehaviour
                 if (!propFast.gameObject.activeInHierarchy)
                 {
                     propFast.gameObject.SetActive(true);
-                    if ((bool)propSlow)
+                    if (propSlow)
                     {
                         propSlow.gameObject.SetActive(false);
                     }
@@ -1521,14 +1517,14 @@ public class PlaneMovement : MonoBehaviour
                 return;
             }
             RaycastHit hitInfo = new RaycastHit();
-            bool num = Physics.Raycast(transform.position + new Vector3(0f, 300f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 360f);
+            bool hitBelow = Physics.Raycast(transform.position + new Vector3(0f, 300f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 360f);
             // Touching a runway, or any collider above one, lands the plane. A gliding VTOL
             // crashes even there.
-            if (other.gameObject.CompareTag("runway") || (num && (bool)hitInfo.collider && hitInfo.collider.CompareTag("runway")))
+            if (other.gameObject.CompareTag("runway") || (hitBelow && hitInfo.collider && hitInfo.collider.CompareTag("runway")))
             {
                 if (vtol && gliding)
                 {
-                    if (num)
+                    if (hitBelow)
                     {
                         crashPlane(hitInfo.point);
                     }
@@ -1537,7 +1533,7 @@ public class PlaneMovement : MonoBehaviour
                         crashPlane(transform.position);
                     }
                 }
-                else if (num)
+                else if (hitBelow)
                 {
                     Land(hitInfo.point.y, true);
                 }
@@ -1552,7 +1548,7 @@ public class PlaneMovement : MonoBehaviour
                 {
                     return;
                 }
-                if (num)
+                if (hitBelow)
                 {
                     crashPlane(hitInfo.point);
                 }
@@ -1567,15 +1563,15 @@ public class PlaneMovement : MonoBehaviour
     public virtual void crashPlane(Vector3 hitpoint)
     {
         crashed = true;
-        base.gameObject.transform.position = hitpoint;
+        gameObject.transform.position = hitpoint;
         settings.Crash();
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         // showExplosion's result selects the splash clip over the explosion clip.
-        bool num = settings.showExplosion(transform.position);
+        bool splashed = settings.showExplosion(transform.position);
         if (settings.soundOn)
         {
             AudioClip audioClip = settings.explosionAudioClip;
-            if (num)
+            if (splashed)
             {
                 audioClip = settings.splashAudioClip;
             }
@@ -1675,7 +1671,7 @@ public class PlaneMovement : MonoBehaviour
 
     public virtual void Play(AudioClip audioClip, float pitch)
     {
-        if ((bool)twinkler)
+        if (twinkler)
         {
             twinkler.pitch = pitch;
             twinkler.PlayOneShot(audioClip, 1f);
