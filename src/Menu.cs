@@ -1,13 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-
-#region BUILTINS
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
-#pragma warning disable 109,414,219,168
-#endregion
 
 [Serializable]
 public class Menu : MonoBehaviour

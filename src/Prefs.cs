@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -95,7 +93,7 @@ public class Prefs : MonoBehaviour
 		{
 			if (!string.IsNullOrEmpty(error))
 			{
-				purchaseFailedLabel.text = RuntimeServices.op_Addition("Purchase Failed: ", error);
+				purchaseFailedLabel.text = "Purchase Failed: " + error;
 			}
 			else
 			{
@@ -168,7 +166,7 @@ public class Prefs : MonoBehaviour
 		restoreButton.SetActive(!bought);
 		restoreLabel.SetActive(!bought);
 		// Concatenating with an empty string turns the star count into text.
-		starsLabel.text = RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("stars", 0));
+		starsLabel.text = string.Empty + PlayerPrefs.GetInt("stars", 0);
 	}
 
 	/// <summary>
