@@ -8,10 +8,10 @@ public class ComputeDistances : MonoBehaviour {
 			// Logs every ordered pair, so each distance is printed twice. Values are in hundreds
 			// of units, rounded.
 			foreach (var island2 in islands) if (island != island2) {
-				var pv = Vector3.Distance(island.transform.position, island2.transform.position);
-				pv /= 100;
-				pv = Mathf.Round(pv);
-				print(island.transform.parent.name + " to " + island2.transform.parent.name + " = " + pv);
+				var distance = Vector3.Distance(island.transform.position, island2.transform.position);
+				distance /= 100;
+				distance = Mathf.Round(distance);
+				print(island.transform.parent.name + " to " + island2.transform.parent.name + " = " + distance);
 			}
 		}
 	}

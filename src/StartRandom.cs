@@ -52,19 +52,19 @@ public class StartRandom : MonoBehaviour {
 				
 			// A value of -1 turns ground placement off.
 			if (aboveGround != -1) {
-				float maxHeight = float.MinValue;
+				float highestHit = float.MinValue;
 				foreach (Transform checkPoint in checkPoints) {
 					RaycastHit hit;
 					// The ray starts 4000 above each checkpoint and reaches 4000 below it.
 					if (Physics.Raycast (new Vector3 (checkPoint.position.x, checkPoint.position.y + 4000, checkPoint.position.z),
 		                                     Vector3.down, out hit, 8000)) {
 						// On land, every checkpoint must hit the same height as the first hit.
-						if (onLand && maxHeight != float.MinValue) {
-							if (hit.point.y != maxHeight) {
+						if (onLand && highestHit != float.MinValue) {
+							if (hit.point.y != highestHit) {
 								retryPosition = false;
 							}
 						}
-						maxHeight = Mathf.Max (maxHeight, hit.point.y);
+						highestHit = Mathf.Max (highestHit, hit.point.y);
 						if (onWater) {							
 							if (!hit.collider || !hit.collider.tag.Equals ("water")) {
 								retryPosition = false;
@@ -78,7 +78,7 @@ public class StartRandom : MonoBehaviour {
 					}
 				}
 				// Height is the highest hit plus aboveGround, e.g. 10 + 2 = 12.
-				transform.position = new Vector3 (transform.position.x, maxHeight + aboveGround, transform.position.z);
+				transform.position = new Vector3 (transform.position.x, highestHit + aboveGround, transform.position.z);
 			}
 			
 			// This overrides the height set from the ground.
