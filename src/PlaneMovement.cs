@@ -1489,13 +1489,13 @@ public class PlaneMovement : MonoBehaviour
         }
         else if (other.gameObject.CompareTag("star"))
         {
-            UnityEngine.Object.Destroy(other.gameObject);
+            Destroy(other.gameObject);
             settings.Twinkle(other.transform.position);
             settings.StarCollected();
         }
         else if (other.gameObject.CompareTag("bigstar"))
         {
-            UnityEngine.Object.Destroy(other.gameObject);
+            Destroy(other.gameObject);
             settings.Twinkle(other.transform.position);
             settings.BigStarCollected();
         }

@@ -80,7 +80,7 @@ public class gallery_script : MonoBehaviour
 		for (; i < gallery_items.Length; i++)
 		{
 			// Spawns each model spaced by distance along x; the spawned copy is what gets moved.
-			gallery_items[i].pointer = (Transform)UnityEngine.Object.Instantiate(gallery_items[i].model, new Vector3(i * distance, 0f, 0f), Quaternion.identity);
+			gallery_items[i].pointer = (Transform)Instantiate(gallery_items[i].model, new Vector3(i * distance, 0f, 0f), Quaternion.identity);
 		}
 	}
 
