@@ -99,7 +99,7 @@ public class Pause : MonoBehaviour
 		{
 			SetPause(true, true);
 		}
-		else if (pauseIsActive)
+		else
 		{
 			SetPause(false, true);
 		}
